@@ -1,0 +1,7 @@
+namespace Jallatia.Mobility.ViewModels
+{
+    public class APIDistance
+    {
+        public double distance { get; set; }
+    }    
+}

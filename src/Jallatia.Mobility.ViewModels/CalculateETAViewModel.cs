@@ -1,0 +1,7 @@
+namespace Jallatia.Mobility.ViewModels
+{
+    public class CalculateETAViewModel
+    {
+        public int locationId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Jallatia.Mobility.ViewModels
+{
+    public class CheckOutViewModel
+    {
+        public bool staffAug { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Jallatia.Mobility.ViewModels
+{
+    public class SRLoginResponse
+    {
+        public int id { get; set; }
+    }
+}

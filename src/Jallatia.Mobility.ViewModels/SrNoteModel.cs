@@ -1,0 +1,8 @@
+namespace Jallatia.Mobility.ViewModels
+{
+    public class SrNoteModel
+    {
+        public string body { get; set; }
+        public string noteOption { get; set; }
+    }
+}
