@@ -17,6 +17,9 @@ namespace AndroidStub
         /// <summary>The picture file the camera or the gallery hands back; null when none.</summary>
         public static string PictureFile;
 
+        /// <summary>Google Play services installed and working.</summary>
+        public static bool PlayServices = true;
+
         /// <summary>The Firebase token made on the device.</summary>
         public static string FirebaseToken;
     }

@@ -1,4 +1,4 @@
-// Stand-in for Android.Content.PM.Permission.
+// Part of the Android stand-in: Android.Content.PM (permission results, package manager).
 namespace Android.Content.PM
 {
     public enum Permission
@@ -6,4 +6,6 @@ namespace Android.Content.PM
         Denied = -1,
         Granted = 0
     }
+
+    public class PackageManager : Java.Lang.Object { }
 }
