@@ -79,7 +79,7 @@ namespace Jallatia.Mobility.Droid
             int id = request.SRID;
             Intent intent = new Intent(this, typeof(ServiceRequestDetailsActivity));
             intent.PutExtra("requestId", id);
-            intent.PutExtra("srListType", (int)SRListType.Archived);
+            intent.PutExtra("srListType", (int)SRListType.Archive);
             this.StartActivity(intent);
         }
 

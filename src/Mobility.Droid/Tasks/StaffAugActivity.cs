@@ -77,7 +77,7 @@ namespace Jallatia.Mobility.Droid
             btnCheckOut.Visibility = ViewStates.Gone;
             lblNoSR.Visibility = ViewStates.Gone;
 
-            if (_model.status == StaffAugStatus.StandardCheckin)
+            if (_model.status == StaffAugStatus.checkin)
             {
                 btnCheckIn.Visibility = ViewStates.Visible;
                 btnCheckIn.SetBackgroundResource(Resource.Drawable.checkincs);

@@ -503,7 +503,7 @@ namespace Jallatia.Mobility.Droid
             historyBtn.Enabled = false;
             ((ImageView)historyBtn).Drawable.SetAlpha(70);
 
-            if (_model.Status == SRStatus.NotStarted)
+            if (_model.Status == SRStatus.Confirmed)
             {
                 etaBtn.Enabled = true;
                 loginBtn.Enabled = true;
@@ -578,7 +578,7 @@ namespace Jallatia.Mobility.Droid
                     return;
                 }
                 setStatusColorAndButtonStatus();
-                if (previousStatus == SRStatus.NotStarted && _model.Status == SRStatus.InProgress)
+                if (previousStatus == SRStatus.Confirmed && _model.Status == SRStatus.InProgress)
                 {
                     if (_model.milestoneTypeGroupId != 0 || (_milestones != null && _milestones.Count > 0))
                     {

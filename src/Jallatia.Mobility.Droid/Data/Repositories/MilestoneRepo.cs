@@ -35,9 +35,9 @@ namespace Jallatia.Mobility.Data.Repositories
         {
             lock (locker)
             {
-                var srIdString = srId.ToString();
+                var srIdString = "," + srId + ",";
                 return db.Table<MilestoneDataModel>()
-                    .Where(x => x.forSrIds.Contains(srIdString))
+                    .Where(x => x.forSrIds.Replace("[", ",").Replace("]", ",").Contains(srIdString))
                     .ToList();
             }
         }

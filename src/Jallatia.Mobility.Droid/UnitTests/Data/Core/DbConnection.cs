@@ -35,7 +35,7 @@ namespace Jallatia.Mobility.Data.Core
                 string sqliteFilename = "JallatiaMobility.db3";
                 string path = "";
 
-                if (DeviceType.Detect() == Devices.Droid)
+                if (DeviceType.Detect() == Devices.Android)
                 {
                     string documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal); // Documents folder
                     path = Path.Combine(documentsPath, sqliteFilename);

@@ -1,0 +1,9 @@
+using System;
+
+namespace Jallatia.Mobility.Helpers
+{
+    public static class ConfigSettings
+    {
+        public static string PersonalFolder => Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+    }
+}
