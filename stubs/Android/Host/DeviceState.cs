@@ -21,6 +21,6 @@ namespace AndroidStub
         public static bool PlayServices = true;
 
         /// <summary>The Firebase token made on the device.</summary>
-        public static string FirebaseToken;
+        public static string FirebaseToken = System.Guid.NewGuid().ToString("N");
     }
 }

@@ -1,4 +1,4 @@
-// Part of the Android stand-in: the phone the app runs on; navigation, inflation, main-thread work and resources go through it.
+// Part of the Android stand-in: the phone the app runs on, as the device (stubs/Device) and the tests drive it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,18 +13,19 @@ using Android.Locations;
 using Android.Net;
 using Android.Views;
 using Android.Widget;
+using AndroidX.Fragment.App;
 
 namespace AndroidStub
 {
-    public static class Phone
+    public static partial class Phone
     {
         static readonly XNamespace android = "http://schemas.android.com/apk/res/android";
-        static readonly Queue<Action> queue = new Queue<Action>();
         static XElement manifest;
+        static List<Type> receivers;
 
         /// <summary>The app: its Resource class, receivers and activities; its folder holds Properties/ and Resources/.</summary>
         public static Assembly App { get; private set; }
-        public static Application Application { get; } = new Application();
+        public static Application Application { get; private set; } = new Application();
         /// <summary>The app's data folder: the Personal folder, chosen by the device or the test.</summary>
         public static string DataDir => System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
         public static string PackageName => (string)Manifest.Attribute("package");
@@ -38,51 +39,114 @@ namespace AndroidStub
         /// <summary>The permissions the user granted.</summary>
         public static readonly HashSet<string> Granted = new HashSet<string>();
         public static View Focused { get; internal set; }
+        /// <summary>The activity on screen.</summary>
+        public static Activity Top => Activities.LastOrDefault();
+
+        /// <summary>The dialog in front of the top activity: an AlertDialog, or a DialogFragment with its view; null when none.</summary>
+        public static Java.Lang.Object Dialog =>
+            Dialogs.LastOrDefault(d => d.Context == Top) ?? (Java.Lang.Object)(Top as FragmentActivity)?.SupportFragmentManager.Fragments.LastOrDefault(f => f is DialogFragment && f.View != null);
 
         static string AppDir => Path.GetDirectoryName(App.Location);
         static XElement Manifest => manifest ??= XElement.Load(Path.Combine(AppDir, "Properties", "AndroidManifest.xml"));
+        static IEnumerable<string> Declared => Manifest.Elements("uses-permission").Select(e => (string)e.Attribute(android + "name"));
 
+        /// <summary>Starts the app as the launcher does: its [Application] class, then its MainLauncher activity.</summary>
         public static void Start(Assembly app)
         {
             App = app;
             manifest = null;
+            lock (queue)
+            {
+                queue.Clear();
+                running = 0;
+            }
+            Activities.Clear(); Intents.Clear(); Toasts.Clear(); Dialogs.Clear(); Granted.Clear();
+            Focused = null;
+            // A normal permission is granted when the app is installed, a dangerous one when the user allows it.
+            Granted.UnionWith(Declared.Where(p => p == Android.Manifest.Permission.UseFingerprint));
+            LocationManager.Instance.Listeners.Clear();
+            FingerprintManager.Waiting = default;
+            var types = app.GetTypes();
+            receivers = types.Where(t => t.IsDefined(typeof(BroadcastReceiverAttribute)) && t.IsDefined(typeof(IntentFilterAttribute))).ToList();
+            var type = types.FirstOrDefault(t => t.IsDefined(typeof(ApplicationAttribute)));
+            Application = type == null ? new Application() : (Application)Activator.CreateInstance(type, true);
+            var launcher = types.First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+            Run(() =>
+            {
+                Application.OnCreate();
+                StartActivity(Application, new Intent(Application, launcher).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher).AddFlags(ActivityFlags.NewTask), -1);
+            });
         }
 
-        /// <summary>Runs the work posted to the main thread until none is left.</summary>
-        public static void WaitIdle()
+        /// <summary>Runs the action on the main thread, then waits for idle.</summary>
+        public static void Run(Action action)
         {
-            while (queue.Count > 0) queue.Dequeue()();
+            Post(action);
+            WaitIdle();
         }
 
-        /// <summary>Queues work for the main thread.</summary>
-        public static void Post(Action action) => queue.Enqueue(action);
+        /// <summary>Starts an activity from outside the app, as `am start` does.</summary>
+        public static void Launch(Intent intent) => Run(() => StartActivity(Application, intent.AddFlags(ActivityFlags.NewTask), -1));
 
-        // For now an intent is recorded; the activity stack comes with the device.
-        internal static void StartActivity(Context from, Intent intent, int requestCode) => Intents.Add(intent);
+        /// <summary>The visible views of a view tree, in tree order.</summary>
+        public static IEnumerable<View> Views(View root) =>
+            root == null || root.Visibility != ViewStates.Visible ? Enumerable.Empty<View>()
+            : root is ViewGroup g ? Enumerable.Range(0, g.ChildCount).SelectMany(i => Views(g.GetChildAt(i))).Prepend(root) : new[] { root };
 
-        internal static void Finish(Activity activity) => Activities.Remove(activity);
-
-        // For now an empty frame; reading the layout XML comes with the device.
-        internal static View Inflate(Context context, int layout) => new FrameLayout(context);
-
-        // The user allows what the manifest declares; Android refuses the rest.
-        internal static void RequestPermissions(Activity activity, string[] permissions, int requestCode)
+        /// <summary>The views the user can reach: those of the dialog in front, else those of the top activity.</summary>
+        public static IEnumerable<View> Views() => Dialog switch
         {
-            var declared = Manifest.Elements("uses-permission").Select(e => (string)e.Attribute(android + "name")).ToHashSet();
-            Granted.UnionWith(permissions.Where(declared.Contains));
-            var results = permissions.Select(p => Granted.Contains(p) ? Permission.Granted : Permission.Denied).ToArray();
-            Post(() => activity.OnRequestPermissionsResult(requestCode, permissions, results));
-        }
+            AlertDialog d => Views(d.View).Concat(d.Buttons.Values),
+            DialogFragment f => Views(f.View),
+            _ => Views(Top?.Window.DecorView)
+        };
+
+        /// <summary>The reachable view with that id name (Resource.Id) or, failing that, that text; null when none.</summary>
+        public static View Find(string idOrText) =>
+            Views().FirstOrDefault(v => Name("id", v.Id) == idOrText) ?? Views().FirstOrDefault(v => (v as TextView)?.Text == idOrText);
+
+        /// <summary>The rows of a list or spinner as its adapter makes them: the texts of each row, joined with " | ".</summary>
+        public static IEnumerable<string> Rows(AdapterView list) => Enumerable.Range(0, list.adapter?.Count ?? 0)
+            .Select(i => string.Join(" | ", Views(list.adapter.GetView(i, null, list)).OfType<TextView>().Select(t => t.Text).Where(t => t != "")));
+
+        /// <summary>A tap on an enabled view (a compound button toggles).</summary>
+        public static void Click(string idOrText) => Run(() => Reach(idOrText).PerformClick());
+
+        /// <summary>Types the text into the text field (replacing what it held).</summary>
+        public static void Type(string id, string text) => Run(() =>
+        {
+            var field = (TextView)Reach(id);
+            field.RequestFocus();
+            field.Text = text;
+        });
+
+        /// <summary>A tap on the list's row at that position.</summary>
+        public static void Item(string list, int position) => Run(() => ((AdapterView)Reach(list)).PerformItemClick(null, position, position));
+
+        /// <summary>Picks the spinner's item at that position.</summary>
+        public static void Select(string spinner, int position) => Run(() => ((AdapterView)Reach(spinner)).SetSelection(position));
+
+        /// <summary>The titles of the top activity's options menu.</summary>
+        public static IEnumerable<string> MenuItems => Items(Top?.Menu).Select(i => i.TitleFormatted.ToString());
+
+        /// <summary>Picks the item of the top activity's options menu with that title.</summary>
+        public static void Menu(string title) =>
+            Run(() => Top.OnOptionsItemSelected(Items(Top.Menu).FirstOrDefault(i => i.TitleFormatted.ToString() == title) ?? throw new ArgumentException("No menu item " + title)));
+
+        /// <summary>The back key: cancels the dialog in front (when cancelable), else goes to the activity.</summary>
+        public static void Back() => Run(() =>
+        {
+            if (Dialog is Dialog d) { if (d.Cancelable) d.Dismiss(); }
+            else if (Dialog is DialogFragment f) f.Dismiss();
+            else Top?.OnBackPressed();
+        });
 
         /// <summary>Turns the network on or off; the app's connectivity receivers hear of it as the manifest would register them.</summary>
         public static void Network(bool on)
         {
             DeviceState.NetworkOn = on;
-            foreach (var type in App.GetTypes().Where(t => t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(ConnectivityManager.ConnectivityAction))))
-            {
-                var receiver = (BroadcastReceiver)Activator.CreateInstance(type);
-                Post(() => receiver.OnReceive(Application, new Intent(ConnectivityManager.ConnectivityAction).PutExtra(ConnectivityManager.ExtraNoConnectivity, !on)));
-            }
+            foreach (var type in receivers.Where(t => t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(ConnectivityManager.ConnectivityAction))))
+                Run(() => ((BroadcastReceiver)Activator.CreateInstance(type)).OnReceive(Application, new Intent(ConnectivityManager.ConnectivityAction).PutExtra(ConnectivityManager.ExtraNoConnectivity, !on)));
         }
 
         /// <summary>Moves the phone; the location listeners get OnLocationChanged.</summary>
@@ -90,37 +154,38 @@ namespace AndroidStub
         {
             DeviceState.Latitude = latitude;
             DeviceState.Longitude = longitude;
-            foreach (var listener in LocationManager.Instance.Listeners.ToList()) Post(() => listener.OnLocationChanged(LocationManager.Last));
+            Run(() => LocationManager.Instance.Listeners.ToList().ForEach(l => l.OnLocationChanged(LocationManager.Last)));
         }
 
-        /// <summary>A finger on the reader: the waiting authentication succeeds (and ends) or fails.</summary>
+        /// <summary>A finger on the reader (the phone then has a reader and an enrolled finger): the waiting authentication succeeds (and ends) or fails.</summary>
         public static void Finger(bool recognised)
         {
+            DeviceState.FingerprintHardware = DeviceState.FingerprintEnrolled = true;
             var (callback, cancel) = FingerprintManager.Waiting;
             if (callback == null || cancel?.IsCanceled == true) return;
             if (recognised) FingerprintManager.Waiting = default;
-            Post(() =>
+            Run(() =>
             {
                 if (recognised) callback.OnAuthenticationSucceeded(new FingerprintManager.AuthenticationResult());
                 else callback.OnAuthenticationFailed();
             });
         }
 
-        /// <summary>The app's resource id, e.g. Id("id", "btn_submit") is Resource.Id.btn_submit; 0 when there is none.</summary>
-        public static int Id(string kind, string name) => (int?)ResourceClass(kind)?.GetField(name)?.GetValue(null) ?? 0;
-
-        /// <summary>The name of the app's resource of that kind and id; null when there is none.</summary>
-        public static string Name(string kind, int id) => ResourceClass(kind)?.GetFields().FirstOrDefault(f => f.GetValue(null) is int i && i == id)?.Name;
-
-        /// <summary>The value of a string or colour resource, from Resources/values/strings.xml or colors.xml.</summary>
-        public static string Value(string kind, int id)
+        static View Reach(string idOrText)
         {
-            var name = Name(kind, id);
-            return (string)XElement.Load(Path.Combine(AppDir, "Resources", "values", kind + "s.xml")).Elements(kind).FirstOrDefault(e => (string)e.Attribute("name") == name);
+            var view = Find(idOrText) ?? throw new ArgumentException("Not on screen: " + idOrText);
+            return view.Enabled ? view : throw new InvalidOperationException("Disabled: " + idOrText);
         }
 
-        internal static string String(int id) => id == Android.Resource.String.Cancel ? "Cancel" : Value("string", id);
+        static IEnumerable<IMenuItem> Items(IMenu menu) =>
+            menu == null ? Enumerable.Empty<IMenuItem>() : Enumerable.Range(0, menu.Size()).Select(menu.GetItem).SelectMany(i => Items(i.SubMenu).Prepend(i));
 
-        static Type ResourceClass(string kind) => App.GetType(App.GetName().Name + ".Resource+" + char.ToUpper(kind[0]) + kind.Substring(1));
+        // The user allows what the manifest declares; Android refuses the rest.
+        internal static void RequestPermissions(Activity activity, string[] permissions, int requestCode)
+        {
+            Granted.UnionWith(permissions.Where(Declared.Contains));
+            var results = permissions.Select(p => Granted.Contains(p) ? Permission.Granted : Permission.Denied).ToArray();
+            Post(() => activity.OnRequestPermissionsResult(requestCode, permissions, results));
+        }
     }
 }

@@ -10,6 +10,8 @@ namespace Android.App
     public class Activity : ContextThemeWrapper
     {
         LayoutInflater inflater;
+        internal bool Resumed, Finishing;
+        internal Menu Menu;
 
         public virtual Intent Intent { get; set; }
         public Application Application => Phone.Application;
@@ -47,6 +49,8 @@ namespace Android.App
     public class Application : ContextWrapper
     {
         public static Context Context => Phone.Application;
+
+        public virtual void OnCreate() { }
     }
 
     public class ActionBar : Java.Lang.Object
@@ -67,6 +71,9 @@ namespace Android.App
         public bool MainLauncher { get; set; }
         public SoftInput WindowSoftInputMode { get; set; }
     }
+
+    [System.AttributeUsage(System.AttributeTargets.Class)]
+    public sealed class ApplicationAttribute : System.Attribute { }
 
     [System.AttributeUsage(System.AttributeTargets.Class)]
     public sealed class BroadcastReceiverAttribute : System.Attribute
