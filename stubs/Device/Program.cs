@@ -112,11 +112,11 @@ void Views(View root)
     foreach (var view in Phone.Views(root))
     {
         var id = Phone.Name("id", view.Id);
-        var text = (view as TextView)?.Text;
-        if (id == null && string.IsNullOrEmpty(text) && view is not AdapterView) continue;
+        if (id == null && string.IsNullOrEmpty(Phone.Shown(view)) && view is not AdapterView) continue;
         var line = $"  {id ?? "-"} {view.GetType().Name}";
         if (view is TextView t) line += $" \"{t.Text}\"" + (t.Text == "" && t.Hint != null ? $" ({t.Hint})" : "");
         if (view is Android.Webkit.WebView w) line += " " + w.Url;
+        if (view is ImageView) line += " " + Phone.Shown(view);
         if (view is CompoundButton c) line += c.Checked ? " checked" : " unchecked";
         if (!view.Enabled) line += " disabled";
         Console.WriteLine(line);

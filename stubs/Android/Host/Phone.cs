@@ -107,7 +107,10 @@ namespace AndroidStub
 
         /// <summary>The rows of a list or spinner as its adapter makes them: the texts of each row, joined with " | ".</summary>
         public static IEnumerable<string> Rows(AdapterView list) => Enumerable.Range(0, list.adapter?.Count ?? 0)
-            .Select(i => string.Join(" | ", Views(list.adapter.GetView(i, null, list)).OfType<TextView>().Select(t => t.Text).Where(t => t != "")));
+            .Select(i => string.Join(" | ", Views(list.adapter.GetView(i, null, list)).Select(Shown).Where(t => !string.IsNullOrEmpty(t))));
+
+        /// <summary>What a view shows: a text view its text, an image view its image resource's name.</summary>
+        public static string Shown(View view) => view is TextView t ? t.Text : view is ImageView i && i.ImageResource != 0 ? "@" + Name("drawable", i.ImageResource) : null;
 
         /// <summary>A tap on an enabled view (a compound button toggles).</summary>
         public static void Click(string idOrText) => Run(() => Reach(idOrText).PerformClick());

@@ -40,14 +40,16 @@ namespace Android.Graphics
         /// <summary>The picture in the file, or null when it is missing or not a JPEG (Android gives null when it cannot decode).</summary>
         public static Bitmap DecodeFile(string pathName) => Decode(pathName, 1);
 
-        public static Task<Bitmap> DecodeFileDescriptorAsync(Java.IO.FileDescriptor fd, Rect outPadding, Options opts)
+        public static Bitmap DecodeFile(string pathName, Options opts)
         {
-            if (!opts.InJustDecodeBounds) return Task.FromResult(Decode(fd.Path, opts.InSampleSize));
-            var size = Decode(fd.Path, 1);
+            if (!opts.InJustDecodeBounds) return Decode(pathName, opts.InSampleSize);
+            var size = Decode(pathName, 1);
             opts.OutWidth = size?.Width ?? -1;
             opts.OutHeight = size?.Height ?? -1;
-            return Task.FromResult<Bitmap>(null);
+            return null;
         }
+
+        public static Task<Bitmap> DecodeFileDescriptorAsync(Java.IO.FileDescriptor fd, Rect outPadding, Options opts) => Task.FromResult(DecodeFile(fd.Path, opts));
 
         static Bitmap Decode(string path, int sample)
         {

@@ -96,7 +96,10 @@ namespace Android.Widget
 
         public virtual void SetImageBitmap(Bitmap bm) => Drawable = bm == null ? null : new Drawable();
         public virtual void SetImageDrawable(Drawable drawable) => Drawable = drawable;
-        public virtual void SetImageResource(int resId) => Drawable = new Drawable();
+        /// <summary>The image resource last set, for the device to show.</summary>
+        public int ImageResource { get; private set; }
+
+        public virtual void SetImageResource(int resId) { ImageResource = resId; Drawable = new Drawable(); }
         public virtual void SetAdjustViewBounds(bool adjustViewBounds) { }
         public virtual void SetMaxHeight(int maxHeight) { }
         public virtual void SetMaxWidth(int maxWidth) { }

@@ -28,6 +28,7 @@ namespace Android.Widget
         public abstract View GetView(int position, View convertView, ViewGroup parent);
 
         public virtual void NotifyDataSetChanged() => Changed?.Invoke();
+        public virtual bool IsEnabled(int position) => true;
     }
 
     public abstract class ArrayAdapter : BaseAdapter
@@ -83,6 +84,7 @@ namespace Android.Widget
         /// <summary>A tap on the row at position.</summary>
         public virtual bool PerformItemClick(View view, int position, long id)
         {
+            if (adapter is BaseAdapter rows && !rows.IsEnabled(position)) return false;
             ItemClick?.Invoke(this, new ItemClickEventArgs(position));
             return ItemClick != null;
         }
