@@ -139,8 +139,8 @@ namespace AndroidStub
         /// <summary>The back key: cancels the dialog in front (when cancelable), else goes to the activity.</summary>
         public static void Back() => Run(() =>
         {
-            if (Dialog is Dialog d) { if (d.Cancelable) d.Dismiss(); }
-            else if (Dialog is DialogFragment f) f.Dismiss();
+            if (Dialog is Dialog d) { if (d.Cancelable) d.Cancel(); }
+            else if (Dialog is DialogFragment f) f.Cancel();
             else Top?.OnBackPressed();
         });
 

@@ -56,7 +56,7 @@ namespace Android.Content
 
     public class ActivityNotFoundException : System.Exception { }
 
-    public enum DialogButtonType { Negative = -2, Positive = -1 }
+    public enum DialogButtonType { Neutral = -3, Negative = -2, Positive = -1 }
 
     public class DialogClickEventArgs : System.EventArgs
     {

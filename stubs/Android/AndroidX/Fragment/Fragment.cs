@@ -38,8 +38,11 @@ namespace AndroidX.Fragment.App
     public class DialogFragment : Fragment
     {
         FragmentManager manager;
+        global::Android.App.Dialog dialog;
 
-        /// <summary>Adds the fragment to the manager at once; its OnCreate and OnCreateView run on the main thread.</summary>
+        public bool Cancelable { get; set; } = true;
+
+        /// <summary>Adds the fragment to the manager at once; its OnCreate, then OnCreateDialog or OnCreateView, run on the main thread.</summary>
         public virtual void Show(FragmentManager manager, string tag)
         {
             this.manager = manager;
@@ -49,14 +52,35 @@ namespace AndroidX.Fragment.App
             Phone.Post(() =>
             {
                 OnCreate(null);
-                View = OnCreateView(Activity.LayoutInflater, null, null);
+                dialog = OnCreateDialog(null);
+                if (dialog == null)
+                {
+                    View = OnCreateView(Activity.LayoutInflater, null, null);
+                    return;
+                }
+                dialog.SetCancelable(Cancelable);
+                dialog.Canceled = () => OnCancel(dialog);
+                dialog.Dismissed = () => manager?.Fragments.Remove(this);
+                dialog.Show();
             });
+        }
+
+        public virtual global::Android.App.Dialog OnCreateDialog(Bundle savedInstanceState) => null;
+        public virtual void OnCancel(global::Android.Content.IDialogInterface dialog) { }
+
+        /// <summary>The back key: a cancelable fragment is cancelled.</summary>
+        internal void Cancel()
+        {
+            if (!Cancelable) return;
+            Dismiss();
+            OnCancel(null);
         }
 
         public virtual void Dismiss()
         {
             manager?.Fragments.Remove(this);
             manager = null;
+            dialog?.Dismiss();
         }
     }
 }
