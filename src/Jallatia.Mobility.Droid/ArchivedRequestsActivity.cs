@@ -13,6 +13,7 @@ using Jallatia.Mobility.Helpers;
 using Jallatia.Mobility.ViewModels;
 using Jallatia.Mobility.Interfaces;
 using Jallatia.Mobility.Droid.ServiceRequests;
+using Jallatia.Mobility.Enums;
 
 using Ninject;
 

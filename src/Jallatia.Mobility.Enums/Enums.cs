@@ -29,7 +29,10 @@ namespace Jallatia.Mobility.Enums
     public enum SRListType
     {
         None = 0,
-        Archive = 2
+        MyRequests = 1,
+        Archive = 2,
+        SiteHistory = 4,
+        StaffAug = 8
     }
 
     public enum ServiceRequestsType

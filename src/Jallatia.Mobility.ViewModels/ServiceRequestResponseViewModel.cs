@@ -24,6 +24,7 @@ namespace Jallatia.Mobility.ViewModels
 
         public bool closureRequested { get; set; }
         public List<APISRImage> srImages { get; set; }
+        public string pdfFileName { get; set; }
     }
 
     public class APIctnResponse

@@ -13,6 +13,7 @@ using Jallatia.Mobility.ViewModels;
 using Ninject;
 using static Jallatia.Mobility.Helpers.Common;
 using Jallatia.Mobility.Helpers;
+using Jallatia.Mobility.Enums;
 using Android.Content;
 
 namespace Jallatia.Mobility.Droid

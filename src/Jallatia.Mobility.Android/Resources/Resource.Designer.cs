@@ -15,7 +15,879 @@ namespace Jallatia.Mobility.Droid {
 		public static void UpdateIdValues() {
 		}
 		
+		public partial class Color {
+			
+			// aapt resource value: 0x7f060000
+			public const int colorPrimary = 2131099648;
+			
+			// aapt resource value: 0x7f060001
+			public const int colorPrimaryDark = 2131099649;
+			
+			// aapt resource value: 0x7f060002
+			public const int colorTextBlack = 2131099650;
+			
+			// aapt resource value: 0x7f060003
+			public const int jallatia_dark_orange = 2131099651;
+			
+			// aapt resource value: 0x7f060004
+			public const int jallatia_navy = 2131099652;
+			
+			// aapt resource value: 0x7f060005
+			public const int jallatia_orange = 2131099653;
+			
+			// aapt resource value: 0x7f060006
+			public const int jallatiablue = 2131099654;
+			
+			// aapt resource value: 0x7f060007
+			public const int jallatialightblue = 2131099655;
+			
+			// aapt resource value: 0x7f060008
+			public const int jallatiamediumblue = 2131099656;
+			
+			// aapt resource value: 0x7f060009
+			public const int primary = 2131099657;
+			
+			// aapt resource value: 0x7f060057
+			public const int refresh_1 = 2131099735;
+			
+			// aapt resource value: 0x7f060058
+			public const int refresh_2 = 2131099736;
+			
+			// aapt resource value: 0x7f060059
+			public const int refresh_3 = 2131099737;
+			
+			// aapt resource value: 0x7f06005a
+			public const int sb_accent = 2131099738;
+			
+			// aapt resource value: 0x7f06005b
+			public const int sb_accent2 = 2131099739;
+			
+			// aapt resource value: 0x7f06005c
+			public const int sb_primary = 2131099740;
+			
+			static Color() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Color() {
+			}
+		}
+		
+		public partial class Drawable {
+			
+			// aapt resource value: 0x7f080000
+			public const int camera = 2131230720;
+			
+			// aapt resource value: 0x7f080001
+			public const int checkbox_off_background = 2131230721;
+			
+			// aapt resource value: 0x7f080002
+			public const int checkbox_on_background = 2131230722;
+			
+			// aapt resource value: 0x7f080003
+			public const int checkincs = 2131230723;
+			
+			// aapt resource value: 0x7f080004
+			public const int checkout = 2131230724;
+			
+			// aapt resource value: 0x7f080005
+			public const int circle_bg = 2131230725;
+			
+			// aapt resource value: 0x7f080006
+			public const int DM_Icon_White_HourGlass = 2131230726;
+			
+			// aapt resource value: 0x7f080007
+			public const int ic_call = 2131230727;
+			
+			// aapt resource value: 0x7f080008
+			public const int ic_call_black_24dp = 2131230728;
+			
+			// aapt resource value: 0x7f080009
+			public const int ic_menu = 2131230729;
+			
+			// aapt resource value: 0x7f08000a
+			public const int ic_time_balance = 2131230730;
+			
+			// aapt resource value: 0x7f08000b
+			public const int ic_timer_black_24dp = 2131230731;
+			
+			// aapt resource value: 0x7f08000c
+			public const int list_white = 2131230732;
+			
+			// aapt resource value: 0x7f08000d
+			public const int Moreoptions = 2131230733;
+			
+			// aapt resource value: 0x7f08000e
+			public const int rounded_white_box = 2131230734;
+			
+			static Drawable() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Drawable() {
+			}
+		}
+		
 		public partial class Id {
+			
+			// aapt resource value: 0x7f0a0000
+			public const int actionLayout = 2131361792;
+			
+			// aapt resource value: 0x7f0a0001
+			public const int actionsContainer = 2131361793;
+			
+			// aapt resource value: 0x7f0a0002
+			public const int additionalNote = 2131361794;
+			
+			// aapt resource value: 0x7f0a0003
+			public const int addressLink = 2131361795;
+			
+			// aapt resource value: 0x7f0a0004
+			public const int addToCalButton = 2131361796;
+			
+			// aapt resource value: 0x7f0a0005
+			public const int AddToCalendar = 2131361797;
+			
+			// aapt resource value: 0x7f0a0006
+			public const int approvedDateValue = 2131361798;
+			
+			// aapt resource value: 0x7f0a0007
+			public const int ArrivingAfter = 2131361799;
+			
+			// aapt resource value: 0x7f0a0008
+			public const int bottomSection = 2131361800;
+			
+			// aapt resource value: 0x7f0a0009
+			public const int btn_addPhoto = 2131361801;
+			
+			// aapt resource value: 0x7f0a000a
+			public const int btn_deletePhoto = 2131361802;
+			
+			// aapt resource value: 0x7f0a000b
+			public const int btn_ms_submit = 2131361803;
+			
+			// aapt resource value: 0x7f0a000c
+			public const int btn_submit = 2131361804;
+			
+			// aapt resource value: 0x7f0a000d
+			public const int btnAddDeliverable = 2131361805;
+			
+			// aapt resource value: 0x7f0a000e
+			public const int btnAdditionalPhoto = 2131361806;
+			
+			// aapt resource value: 0x7f0a000f
+			public const int btnCheckIn = 2131361807;
+			
+			// aapt resource value: 0x7f0a0010
+			public const int btnCheckOut = 2131361808;
+			
+			// aapt resource value: 0x7f0a0011
+			public const int btnETASubmit = 2131361809;
+			
+			// aapt resource value: 0x7f0a0012
+			public const int btnLogin = 2131361810;
+			
+			// aapt resource value: 0x7f0a0013
+			public const int btnNotificationButton = 2131361811;
+			
+			// aapt resource value: 0x7f0a0014
+			public const int btnSchedule = 2131361812;
+			
+			// aapt resource value: 0x7f0a0015
+			public const int btnSRLogin = 2131361813;
+			
+			// aapt resource value: 0x7f0a0016
+			public const int btnSubmit = 2131361814;
+			
+			// aapt resource value: 0x7f0a0017
+			public const int btnTimeCancel = 2131361815;
+			
+			// aapt resource value: 0x7f0a0018
+			public const int btnTimeDelete = 2131361816;
+			
+			// aapt resource value: 0x7f0a0019
+			public const int btnTimeSave = 2131361817;
+			
+			// aapt resource value: 0x7f0a001a
+			public const int btnViewDeliverables = 2131361818;
+			
+			// aapt resource value: 0x7f0a001b
+			public const int buttonIcon = 2131361819;
+			
+			// aapt resource value: 0x7f0a001c
+			public const int buttonLayout = 2131361820;
+			
+			// aapt resource value: 0x7f0a001d
+			public const int buttonText = 2131361821;
+			
+			// aapt resource value: 0x7f0a001e
+			public const int calendarIcon = 2131361822;
+			
+			// aapt resource value: 0x7f0a001f
+			public const int calendarLayout = 2131361823;
+			
+			// aapt resource value: 0x7f0a0020
+			public const int calendarText = 2131361824;
+			
+			// aapt resource value: 0x7f0a0021
+			public const int callbackCancel = 2131361825;
+			
+			// aapt resource value: 0x7f0a0022
+			public const int CallbackOptions = 2131361826;
+			
+			// aapt resource value: 0x7f0a0023
+			public const int callbackSubmit = 2131361827;
+			
+			// aapt resource value: 0x7f0a0024
+			public const int callbackWWCancel = 2131361828;
+			
+			// aapt resource value: 0x7f0a0025
+			public const int callbackWWHeader = 2131361829;
+			
+			// aapt resource value: 0x7f0a0026
+			public const int callbackWWLabel = 2131361830;
+			
+			// aapt resource value: 0x7f0a0027
+			public const int callbackWWPhone = 2131361831;
+			
+			// aapt resource value: 0x7f0a0028
+			public const int callbackWWSubmit = 2131361832;
+			
+			// aapt resource value: 0x7f0a0029
+			public const int cbQuickLogin = 2131361833;
+			
+			// aapt resource value: 0x7f0a002a
+			public const int CheckBoxRememberMe = 2131361834;
+			
+			// aapt resource value: 0x7f0a002b
+			public const int closureOffloading = 2131361835;
+			
+			// aapt resource value: 0x7f0a002c
+			public const int customFields = 2131361836;
+			
+			// aapt resource value: 0x7f0a002d
+			public const int customFieldsLayout = 2131361837;
+			
+			// aapt resource value: 0x7f0a002e
+			public const int dataLayout = 2131361838;
+			
+			// aapt resource value: 0x7f0a002f
+			public const int dataTabs = 2131361839;
+			
+			// aapt resource value: 0x7f0a0030
+			public const int date = 2131361840;
+			
+			// aapt resource value: 0x7f0a0031
+			public const int date1 = 2131361841;
+			
+			// aapt resource value: 0x7f0a0032
+			public const int dateTimeLinearLayout = 2131361842;
+			
+			// aapt resource value: 0x7f0a0033
+			public const int dateTimeTable = 2131361843;
+			
+			// aapt resource value: 0x7f0a0034
+			public const int deleteImg = 2131361844;
+			
+			// aapt resource value: 0x7f0a0035
+			public const int deliverableDetailsInstructions = 2131361845;
+			
+			// aapt resource value: 0x7f0a0036
+			public const int deliverableDetailsSubmit = 2131361846;
+			
+			// aapt resource value: 0x7f0a0037
+			public const int DeliverablelistLoad = 2131361847;
+			
+			// aapt resource value: 0x7f0a0038
+			public const int deliverableNoteEntry = 2131361848;
+			
+			// aapt resource value: 0x7f0a0039
+			public const int DeliverablesListView = 2131361849;
+			
+			// aapt resource value: 0x7f0a003a
+			public const int detailsDataLayout = 2131361850;
+			
+			// aapt resource value: 0x7f0a003b
+			public const int directions = 2131361851;
+			
+			// aapt resource value: 0x7f0a003c
+			public const int drawer_layout = 2131361852;
+			
+			// aapt resource value: 0x7f0a003d
+			public const int dynamicButtonLayout = 2131361853;
+			
+			// aapt resource value: 0x7f0a003e
+			public const int EditTimeContainer = 2131361854;
+			
+			// aapt resource value: 0x7f0a003f
+			public const int empty = 2131361855;
+			
+			// aapt resource value: 0x7f0a0040
+			public const int emptyList = 2131361856;
+			
+			// aapt resource value: 0x7f0a0041
+			public const int emptySite = 2131361857;
+			
+			// aapt resource value: 0x7f0a0042
+			public const int endTimeContainer = 2131361858;
+			
+			// aapt resource value: 0x7f0a0043
+			public const int enlargeOverlay = 2131361859;
+			
+			// aapt resource value: 0x7f0a0044
+			public const int eta = 2131361860;
+			
+			// aapt resource value: 0x7f0a0045
+			public const int etaButton = 2131361861;
+			
+			// aapt resource value: 0x7f0a0046
+			public const int etaIcon = 2131361862;
+			
+			// aapt resource value: 0x7f0a0047
+			public const int etEndTime = 2131361863;
+			
+			// aapt resource value: 0x7f0a0048
+			public const int etPassword = 2131361864;
+			
+			// aapt resource value: 0x7f0a0049
+			public const int etUsername = 2131361865;
+			
+			// aapt resource value: 0x7f0a004a
+			public const int expectedDuration = 2131361866;
+			
+			// aapt resource value: 0x7f0a004b
+			public const int imgDeliverableStatus = 2131361867;
+			
+			// aapt resource value: 0x7f0a004c
+			public const int installGuide = 2131361868;
+			
+			// aapt resource value: 0x7f0a004d
+			public const int installGuideLink = 2131361869;
+			
+			// aapt resource value: 0x7f0a004e
+			public const int instructions = 2131361870;
+			
+			// aapt resource value: 0x7f0a004f
+			public const int lblAddress3 = 2131361871;
+			
+			// aapt resource value: 0x7f0a0050
+			public const int lblApprovedDate = 2131361872;
+			
+			// aapt resource value: 0x7f0a0051
+			public const int lblArrivingAfter = 2131361873;
+			
+			// aapt resource value: 0x7f0a0052
+			public const int lblBody = 2131361874;
+			
+			// aapt resource value: 0x7f0a0053
+			public const int lblCheckinEndTime = 2131361875;
+			
+			// aapt resource value: 0x7f0a0054
+			public const int lblCheckinStarttime = 2131361876;
+			
+			// aapt resource value: 0x7f0a0055
+			public const int lblCheckInTime = 2131361877;
+			
+			// aapt resource value: 0x7f0a0056
+			public const int lblCTN = 2131361878;
+			
+			// aapt resource value: 0x7f0a0057
+			public const int lblDateTime = 2131361879;
+			
+			// aapt resource value: 0x7f0a0058
+			public const int lblDateTimeHeader = 2131361880;
+			
+			// aapt resource value: 0x7f0a0059
+			public const int lblDeliverableName = 2131361881;
+			
+			// aapt resource value: 0x7f0a005a
+			public const int lblDescription = 2131361882;
+			
+			// aapt resource value: 0x7f0a005b
+			public const int lblETA = 2131361883;
+			
+			// aapt resource value: 0x7f0a005c
+			public const int lblHeader = 2131361884;
+			
+			// aapt resource value: 0x7f0a005d
+			public const int lblIdentifier1 = 2131361885;
+			
+			// aapt resource value: 0x7f0a005e
+			public const int lblIdentifier2 = 2131361886;
+			
+			// aapt resource value: 0x7f0a005f
+			public const int lblNoSR = 2131361887;
+			
+			// aapt resource value: 0x7f0a0060
+			public const int lblNotFound = 2131361888;
+			
+			// aapt resource value: 0x7f0a0061
+			public const int lblNotGoing = 2131361889;
+			
+			// aapt resource value: 0x7f0a0062
+			public const int lblOnTime = 2131361890;
+			
+			// aapt resource value: 0x7f0a0063
+			public const int lblOnTimeText = 2131361891;
+			
+			// aapt resource value: 0x7f0a0064
+			public const int lblOnWay = 2131361892;
+			
+			// aapt resource value: 0x7f0a0065
+			public const int lblRequiredOrScope = 2131361893;
+			
+			// aapt resource value: 0x7f0a0066
+			public const int lblShortDescription = 2131361894;
+			
+			// aapt resource value: 0x7f0a0067
+			public const int lblSR = 2131361895;
+			
+			// aapt resource value: 0x7f0a0068
+			public const int lblSr = 2131361896;
+			
+			// aapt resource value: 0x7f0a0069
+			public const int lblSRHeader = 2131361897;
+			
+			// aapt resource value: 0x7f0a006a
+			public const int lblSRID = 2131361898;
+			
+			// aapt resource value: 0x7f0a006b
+			public const int lblSRLogin = 2131361899;
+			
+			// aapt resource value: 0x7f0a006c
+			public const int lblTimeDescription = 2131361900;
+			
+			// aapt resource value: 0x7f0a006d
+			public const int lbltimeEndtime = 2131361901;
+			
+			// aapt resource value: 0x7f0a006e
+			public const int lbltimeStarttime = 2131361902;
+			
+			// aapt resource value: 0x7f0a006f
+			public const int left_drawer = 2131361903;
+			
+			// aapt resource value: 0x7f0a0070
+			public const int linearLayout = 2131361904;
+			
+			// aapt resource value: 0x7f0a0071
+			public const int linearLayout1 = 2131361905;
+			
+			// aapt resource value: 0x7f0a0072
+			public const int List = 2131361906;
+			
+			// aapt resource value: 0x7f0a0073
+			public const int listLoad = 2131361907;
+			
+			// aapt resource value: 0x7f0a0074
+			public const int listView = 2131361908;
+			
+			// aapt resource value: 0x7f0a0075
+			public const int LoadingSpinner = 2131361909;
+			
+			// aapt resource value: 0x7f0a0076
+			public const int loadingSpinner = 2131361910;
+			
+			// aapt resource value: 0x7f0a0077
+			public const int LocalWebView = 2131361911;
+			
+			// aapt resource value: 0x7f0a0078
+			public const int login = 2131361912;
+			
+			// aapt resource value: 0x7f0a0079
+			public const int loginButton = 2131361913;
+			
+			// aapt resource value: 0x7f0a007a
+			public const int loginError = 2131361914;
+			
+			// aapt resource value: 0x7f0a007b
+			public const int loginIcon = 2131361915;
+			
+			// aapt resource value: 0x7f0a007c
+			public const int logo = 2131361916;
+			
+			// aapt resource value: 0x7f0a007d
+			public const int milestoneDetailsDirections1 = 2131361917;
+			
+			// aapt resource value: 0x7f0a007e
+			public const int milestoneDetailsExpectedDuration = 2131361918;
+			
+			// aapt resource value: 0x7f0a007f
+			public const int milestoneDetailsName = 2131361919;
+			
+			// aapt resource value: 0x7f0a0080
+			public const int milestoneDetailsRelativeLayout = 2131361920;
+			
+			// aapt resource value: 0x7f0a0081
+			public const int milestoneDetailsSeparator3 = 2131361921;
+			
+			// aapt resource value: 0x7f0a0082
+			public const int milestoneDetailsSeparator4 = 2131361922;
+			
+			// aapt resource value: 0x7f0a0083
+			public const int milestoneDetailsStatus = 2131361923;
+			
+			// aapt resource value: 0x7f0a0084
+			public const int milestoneDirections = 2131361924;
+			
+			// aapt resource value: 0x7f0a0085
+			public const int milestoneList = 2131361925;
+			
+			// aapt resource value: 0x7f0a0086
+			public const int milestoneName = 2131361926;
+			
+			// aapt resource value: 0x7f0a0087
+			public const int milestonesLabel = 2131361927;
+			
+			// aapt resource value: 0x7f0a0088
+			public const int MilestoneStatus = 2131361928;
+			
+			// aapt resource value: 0x7f0a0089
+			public const int milestoneStatus = 2131361929;
+			
+			// aapt resource value: 0x7f0a008a
+			public const int milestoneStatusLayout = 2131361930;
+			
+			// aapt resource value: 0x7f0a008b
+			public const int MobileSchedulingDetailsListView = 2131361931;
+			
+			// aapt resource value: 0x7f0a008c
+			public const int MobileSchedulingListView = 2131361932;
+			
+			// aapt resource value: 0x7f0a008d
+			public const int navFrameLayout = 2131361933;
+			
+			// aapt resource value: 0x7f0a008e
+			public const int nextIcon = 2131361934;
+			
+			// aapt resource value: 0x7f0a008f
+			public const int nextText = 2131361935;
+			
+			// aapt resource value: 0x7f0a0090
+			public const int no = 2131361936;
+			
+			// aapt resource value: 0x7f0a0091
+			public const int noIcon = 2131361937;
+			
+			// aapt resource value: 0x7f0a0092
+			public const int notesValue = 2131361938;
+			
+			// aapt resource value: 0x7f0a0093
+			public const int noteText = 2131361939;
+			
+			// aapt resource value: 0x7f0a0094
+			public const int noText = 2131361940;
+			
+			// aapt resource value: 0x7f0a0095
+			public const int NotGoing = 2131361941;
+			
+			// aapt resource value: 0x7f0a0096
+			public const int notification = 2131361942;
+			
+			// aapt resource value: 0x7f0a0097
+			public const int notification_container = 2131361943;
+			
+			// aapt resource value: 0x7f0a0098
+			public const int notificationList = 2131361944;
+			
+			// aapt resource value: 0x7f0a0099
+			public const int notifications = 2131361945;
+			
+			// aapt resource value: 0x7f0a009a
+			public const int notificationsList = 2131361946;
+			
+			// aapt resource value: 0x7f0a009b
+			public const int notificationTypesContainer = 2131361947;
+			
+			// aapt resource value: 0x7f0a009c
+			public const int Ontime = 2131361948;
+			
+			// aapt resource value: 0x7f0a009d
+			public const int OnWay = 2131361949;
+			
+			// aapt resource value: 0x7f0a009e
+			public const int openMapButton = 2131361950;
+			
+			// aapt resource value: 0x7f0a009f
+			public const int passwordCancel = 2131361951;
+			
+			// aapt resource value: 0x7f0a00a0
+			public const int passwordMessage = 2131361952;
+			
+			// aapt resource value: 0x7f0a00a1
+			public const int passwordSubmit = 2131361953;
+			
+			// aapt resource value: 0x7f0a00a2
+			public const int phoneNumberField = 2131361954;
+			
+			// aapt resource value: 0x7f0a00a3
+			public const int PhotoContainer = 2131361955;
+			
+			// aapt resource value: 0x7f0a00a4
+			public const int photoImageView = 2131361956;
+			
+			// aapt resource value: 0x7f0a00a5
+			public const int photoList = 2131361957;
+			
+			// aapt resource value: 0x7f0a00a6
+			public const int PhotoScroll = 2131361958;
+			
+			// aapt resource value: 0x7f0a00a7
+			public const int placeOnHoldIcon = 2131361959;
+			
+			// aapt resource value: 0x7f0a00a8
+			public const int placeOnHoldText = 2131361960;
+			
+			// aapt resource value: 0x7f0a00a9
+			public const int previousNotes = 2131361961;
+			
+			// aapt resource value: 0x7f0a00aa
+			public const int primaryLayout = 2131361962;
+			
+			// aapt resource value: 0x7f0a00ab
+			public const int pushNotificationsButton = 2131361963;
+			
+			// aapt resource value: 0x7f0a00ac
+			public const int question = 2131361964;
+			
+			// aapt resource value: 0x7f0a00ad
+			public const int question1 = 2131361965;
+			
+			// aapt resource value: 0x7f0a00ae
+			public const int question2 = 2131361966;
+			
+			// aapt resource value: 0x7f0a00af
+			public const int radiusSpinner = 2131361967;
+			
+			// aapt resource value: 0x7f0a00b0
+			public const int radiusText = 2131361968;
+			
+			// aapt resource value: 0x7f0a00b1
+			public const int refreshLayout = 2131361969;
+			
+			// aapt resource value: 0x7f0a00b2
+			public const int rejectionReason = 2131361970;
+			
+			// aapt resource value: 0x7f0a00b3
+			public const int relativeLayout = 2131361971;
+			
+			// aapt resource value: 0x7f0a00b4
+			public const int relativeLayout1 = 2131361972;
+			
+			// aapt resource value: 0x7f0a00b5
+			public const int relativeLayoutOptions1 = 2131361973;
+			
+			// aapt resource value: 0x7f0a00b6
+			public const int relativeLayoutOptions2 = 2131361974;
+			
+			// aapt resource value: 0x7f0a00b7
+			public const int RequestsListView = 2131361975;
+			
+			// aapt resource value: 0x7f0a00b8
+			public const int samplePhotos = 2131361976;
+			
+			// aapt resource value: 0x7f0a00b9
+			public const int samplePhotosScroll = 2131361977;
+			
+			// aapt resource value: 0x7f0a00ba
+			public const int scanningPrompt = 2131361978;
+			
+			// aapt resource value: 0x7f0a00bb
+			public const int schedulingReminders = 2131361979;
+			
+			// aapt resource value: 0x7f0a00bc
+			public const int scopeOfWork = 2131361980;
+			
+			// aapt resource value: 0x7f0a00bd
+			public const int scopeOfWorkLabel = 2131361981;
+			
+			// aapt resource value: 0x7f0a00be
+			public const int scrollView1 = 2131361982;
+			
+			// aapt resource value: 0x7f0a00bf
+			public const int scrollviewLayout = 2131361983;
+			
+			// aapt resource value: 0x7f0a00c0
+			public const int searchButton = 2131361984;
+			
+			// aapt resource value: 0x7f0a00c1
+			public const int separator1 = 2131361985;
+			
+			// aapt resource value: 0x7f0a00c2
+			public const int separator2 = 2131361986;
+			
+			// aapt resource value: 0x7f0a00c3
+			public const int separator3 = 2131361987;
+			
+			// aapt resource value: 0x7f0a00c4
+			public const int siteHistory = 2131361988;
+			
+			// aapt resource value: 0x7f0a00c5
+			public const int siteHistoryButton = 2131361989;
+			
+			// aapt resource value: 0x7f0a00c6
+			public const int siteHistoryList = 2131361990;
+			
+			// aapt resource value: 0x7f0a00c7
+			public const int spinnerLinearLayout = 2131361991;
+			
+			// aapt resource value: 0x7f0a00c8
+			public const int spinnerTextLinearLayout = 2131361992;
+			
+			// aapt resource value: 0x7f0a00c9
+			public const int SRDate = 2131361993;
+			
+			// aapt resource value: 0x7f0a00ca
+			public const int SRDateHeader = 2131361994;
+			
+			// aapt resource value: 0x7f0a00cb
+			public const int srDivider3 = 2131361995;
+			
+			// aapt resource value: 0x7f0a00cc
+			public const int srHeaderContainer = 2131361996;
+			
+			// aapt resource value: 0x7f0a00cd
+			public const int StaffAugcheckin = 2131361997;
+			
+			// aapt resource value: 0x7f0a00ce
+			public const int StaffAugcheckout = 2131361998;
+			
+			// aapt resource value: 0x7f0a00cf
+			public const int startTimeContainer = 2131361999;
+			
+			// aapt resource value: 0x7f0a00d0
+			public const int submissionNote = 2131362000;
+			
+			// aapt resource value: 0x7f0a00d1
+			public const int submitIcon = 2131362001;
+			
+			// aapt resource value: 0x7f0a00d2
+			public const int submitText = 2131362002;
+			
+			// aapt resource value: 0x7f0a00d3
+			public const int swipeRefresh = 2131362003;
+			
+			// aapt resource value: 0x7f0a00d4
+			public const int swtArrivingAfter = 2131362004;
+			
+			// aapt resource value: 0x7f0a00d5
+			public const int swtEnroute = 2131362005;
+			
+			// aapt resource value: 0x7f0a00d6
+			public const int swtNotGoing = 2131362006;
+			
+			// aapt resource value: 0x7f0a00d7
+			public const int swtOntime = 2131362007;
+			
+			// aapt resource value: 0x7f0a00d8
+			public const int tabLayout = 2131362008;
+			
+			// aapt resource value: 0x7f0a00d9
+			public const int tabsContainer = 2131362009;
+			
+			// aapt resource value: 0x7f0a00da
+			public const int tacSummaryNote = 2131362010;
+			
+			// aapt resource value: 0x7f0a00db
+			public const int tacSummaryNoteLabel = 2131362011;
+			
+			// aapt resource value: 0x7f0a00dc
+			public const int text_rejection_reason = 2131362012;
+			
+			// aapt resource value: 0x7f0a00dd
+			public const int TextContainer = 2131362013;
+			
+			// aapt resource value: 0x7f0a00de
+			public const int textView1 = 2131362014;
+			
+			// aapt resource value: 0x7f0a00df
+			public const int textView2 = 2131362015;
+			
+			// aapt resource value: 0x7f0a00e0
+			public const int time = 2131362016;
+			
+			// aapt resource value: 0x7f0a00e1
+			public const int timeBreakdownLinearLayout = 2131362017;
+			
+			// aapt resource value: 0x7f0a00e2
+			public const int TimeBreakdownList = 2131362018;
+			
+			// aapt resource value: 0x7f0a00e3
+			public const int TimeBreakdownListView = 2131362019;
+			
+			// aapt resource value: 0x7f0a00e4
+			public const int timeLoad = 2131362020;
+			
+			// aapt resource value: 0x7f0a00e5
+			public const int topLinearLayout = 2131362021;
+			
+			// aapt resource value: 0x7f0a00e6
+			public const int topSection = 2131362022;
+			
+			// aapt resource value: 0x7f0a00e7
+			public const int topText = 2131362023;
+			
+			// aapt resource value: 0x7f0a00e8
+			public const int travelBid = 2131362024;
+			
+			// aapt resource value: 0x7f0a00e9
+			public const int txtCheckinEndTime = 2131362025;
+			
+			// aapt resource value: 0x7f0a00ea
+			public const int txtCheckinStartTime = 2131362026;
+			
+			// aapt resource value: 0x7f0a00eb
+			public const int txtEndTime = 2131362027;
+			
+			// aapt resource value: 0x7f0a00ec
+			public const int txtLoginFail = 2131362028;
+			
+			// aapt resource value: 0x7f0a00ed
+			public const int txtnotificationmessage = 2131362029;
+			
+			// aapt resource value: 0x7f0a00ee
+			public const int txtPassword = 2131362030;
+			
+			// aapt resource value: 0x7f0a00ef
+			public const int txtStartTime = 2131362031;
+			
+			// aapt resource value: 0x7f0a00f0
+			public const int txtTimeDescription = 2131362032;
+			
+			// aapt resource value: 0x7f0a00f1
+			public const int txtUsername = 2131362033;
+			
+			// aapt resource value: 0x7f0a00f2
+			public const int viewDeliverablesButton = 2131362034;
+			
+			// aapt resource value: 0x7f0a00f3
+			public const int viewInstallGuideButton = 2131362035;
+			
+			// aapt resource value: 0x7f0a00f4
+			public const int webView = 2131362036;
+			
+			// aapt resource value: 0x7f0a00f5
+			public const int writeNoteIcon = 2131362037;
+			
+			// aapt resource value: 0x7f0a00f6
+			public const int writeNoteText = 2131362038;
+			
+			// aapt resource value: 0x7f0a00f7
+			public const int yes = 2131362039;
+			
+			// aapt resource value: 0x7f0a00f8
+			public const int yesIcon = 2131362040;
+			
+			// aapt resource value: 0x7f0a00f9
+			public const int yesNo = 2131362041;
+			
+			// aapt resource value: 0x7f0a00fa
+			public const int yesText = 2131362042;
+			
+			// aapt resource value: 0x7f0a00fb
+			public const int zipCode = 2131362043;
+			
+			// aapt resource value: 0x7f0a00fc
+			public const int zipCodeText = 2131362044;
 			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -766,6 +1638,78 @@ namespace Jallatia.Mobility.Droid {
 			
 			// aapt resource value: 0x7f0d00d2
 			public const int ZeroTravel = 2131558610;
+			
+			// aapt resource value: 0x7f0d00d3
+			public const int activity_deliverable_details = 2131558611;
+			
+			// aapt resource value: 0x7f0d00d4
+			public const int add_photo_button = 2131558612;
+			
+			// aapt resource value: 0x7f0d00d5
+			public const int ArchivedRequests = 2131558613;
+			
+			// aapt resource value: 0x7f0d00d6
+			public const int divider = 2131558614;
+			
+			// aapt resource value: 0x7f0d00d7
+			public const int fragment_notification = 2131558615;
+			
+			// aapt resource value: 0x7f0d00d8
+			public const int Item_FingerprintDialog = 2131558616;
+			
+			// aapt resource value: 0x7f0d00d9
+			public const int ListItem = 2131558617;
+			
+			// aapt resource value: 0x7f0d00da
+			public const int MilestonesLayout = 2131558618;
+			
+			// aapt resource value: 0x7f0d00db
+			public const int MobileSchedulingButton = 2131558619;
+			
+			// aapt resource value: 0x7f0d00dc
+			public const int Navigation = 2131558620;
+			
+			// aapt resource value: 0x7f0d00dd
+			public const int note_header_item = 2131558621;
+			
+			// aapt resource value: 0x7f0d00de
+			public const int note_item = 2131558622;
+			
+			// aapt resource value: 0x7f0d00df
+			public const int PushNotificationsLayout = 2131558623;
+			
+			// aapt resource value: 0x7f0d00e0
+			public const int resubmit_bid = 2131558624;
+			
+			// aapt resource value: 0x7f0d00e1
+			public const int scheduling_reminders = 2131558625;
+			
+			// aapt resource value: 0x7f0d00e2
+			public const int service_request_details = 2131558626;
+			
+			// aapt resource value: 0x7f0d00e3
+			public const int serviceRequestListingView = 2131558627;
+			
+			// aapt resource value: 0x7f0d00e4
+			public const int SiteHistoryDetailsLayout = 2131558628;
+			
+			// aapt resource value: 0x7f0d00e5
+			public const int SiteHistoryLayout = 2131558629;
+			
+			// aapt resource value: 0x7f0d00e6
+			public const int StaffAugLayout = 2131558630;
+			
+			// aapt resource value: 0x7f0d00e7
+			public const int TimeBreakdownActivity = 2131558631;
+			
+			// aapt resource value: 0x7f0d00e8
+			public const int travel_bid = 2131558632;
+			
+			// aapt resource value: 0x7f0d00e9
+			public const int WebviewLayout = 2131558633;
+			
+			// aapt resource value: 0x7f0d00ea
+			public const int WindowWatcher = 2131558634;
 			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1642,11 +2586,36 @@ namespace Jallatia.Mobility.Droid {
 			// aapt resource value: 0x7f120107
 			public const int surveys_nps_very_likely = 2131886343;
 			
+			// aapt resource value: 0x7f120108
+			public const int Cancel = 2131886344;
+			
+			// aapt resource value: 0x7f120109
+			public const int close_drawer = 2131886345;
+			
+			// aapt resource value: 0x7f12010a
+			public const int open_drawer = 2131886346;
+			
 			static String() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
 			
 			private String() {
+			}
+		}
+		
+		public partial class Style {
+			
+			// aapt resource value: 0x7f130000
+			public const int CustomMaterialTabs = 2131951616;
+			
+			// aapt resource value: 0x7f130001
+			public const int Theme_AppCompat_Light_NoActionBar = 2131951617;
+			
+			static Style() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style() {
 			}
 		}
 	}

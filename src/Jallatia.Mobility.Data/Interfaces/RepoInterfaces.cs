@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Jallatia.Mobility.Data.Models;
+using Jallatia.Mobility.Enums;
 using Jallatia.Mobility.ViewModels;
 
 namespace Jallatia.Mobility.Data.Interfaces
@@ -95,6 +96,11 @@ namespace Jallatia.Mobility.Data.Interfaces
 
     public interface IServiceRequestRepo
     {
+        List<ServiceRequestDataModel> GetServiceRequestsFromDatabase(SRListType srListType, int parentSr = 0);
+        ServiceRequestDataModel GetServiceRequestFromDatabase(int srid);
+        void DeleteById(int id);
+        Dictionary<int, int> updateExistingDbSrsOfType(List<int> srIds, SRListType srListType, int parentSr = 0);
+        void SaveServiceRequest(ServiceRequestDataModel item, SRListType srListType = SRListType.None, int parentSr = 0, bool retainHash = true);
     }
 
     public interface ITimeBreakdownRepo
@@ -106,3 +112,6 @@ namespace Jallatia.Mobility.Data.Interfaces
         void SaveTimeBreakdown(TimeBreakdownViewModel model);
     }
 }
+
+// CallbackService imports this namespace; nothing of it is used.
+namespace Jallatia.Mobility.Data.Repo { }

@@ -27,7 +27,6 @@ using Microsoft.AppCenter.Analytics;
 using Newtonsoft.Json.Linq;
 using static Android.Hardware.Fingerprints.FingerprintManager;
 using Jallatia.Mobility.Droid.Dialogs;
-using Jallatia.Mobility.Droid.Helpers;
 using Plugin.Settings;
 using Android.Gms.Tasks;
 using Jallatia.Mobility.ViewModels;

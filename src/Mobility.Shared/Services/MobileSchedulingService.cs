@@ -622,7 +622,7 @@ namespace Jallatia.Mobility.Services
         {
             var uri = ("srs/{id}/validate-scheduling-rules?audience=fe").Replace("{id}", viewModel.SRID.ToString());
             var content = new ValidateSchedulingViewModel() { feUserId = feUserId, apptStart = ((DateTimeOffset)viewModel.dtToScheduleStart).ToString("o"), apptEnd = ((DateTimeOffset)viewModel.dtToScheduleEnd).ToString("o") };
-            var apiResponseModel = await _webServices.Post<ValidateSchedulingResponseViewModel>(uri, content, requestStatusCodes: HttpStatusCode.Conflict).ConfigureAwait(false);
+            var apiResponseModel = await _webServices.Post<ValidateSchedulingResponseViewModel>(uri, content, validErrorStatus: HttpStatusCode.Conflict).ConfigureAwait(false);
 
             if (apiResponseModel == null)
             {

@@ -87,6 +87,7 @@ namespace Jallatia.Mobility.Droid
         private const int _thumbnailPaddingDp = 4;
         private const int _samplePhotoHeight = 70;
         private readonly List<MilestoneStatus> _editStatuses = new List<MilestoneStatus> { MilestoneStatus.InProgress, MilestoneStatus.SubmitForClosure };
+        private static int LineNumber([System.Runtime.CompilerServices.CallerLineNumber] int line = 0) => line;
 
         protected override async void OnCreate(Bundle savedInstanceState)
         {
@@ -202,7 +203,7 @@ namespace Jallatia.Mobility.Droid
                 try
                 {
                     _customFields = _milestoneService.getMilestoneTypeCustomFieldsFromDatabase(_milestone.milestoneTypeId, true);
-                    _milestoneService.createMissingCustomDataLocal(_milestoneId, true, _customFields);
+                    _milestoneService.createMissingCustomDataLocal(_milestoneId, true, _customFields, true);
                 }
                 catch (Exception e)
                 {
@@ -284,7 +285,7 @@ namespace Jallatia.Mobility.Droid
                 {
                     await _milestoneService.getMilestoneTypeGroupFromApi(_milestoneTypeGroupId);
                     _customFields = _milestoneService.getMilestoneTypeCustomFieldsFromDatabase(_milestoneTypeGroupId, false);
-                    _milestoneService.createMissingCustomDataLocal(_srId, false, _customFields);
+                    _milestoneService.createMissingCustomDataLocal(_srId, false, _customFields, true);
                 }
                 catch (Exception e)
                 {

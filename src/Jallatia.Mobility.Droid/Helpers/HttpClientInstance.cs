@@ -1,0 +1,32 @@
+using System;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using Plugin.Settings;
+
+namespace Jallatia.Mobility.Helpers
+{
+    // The one HTTP client of the app; its first address is the setting API_URL.
+    public static class HttpClientInstance
+    {
+        private static HttpClient client;
+
+        public static HttpClient Client => client ??= new HttpClient { BaseAddress = new Uri(CrossSettings.Current.GetValueOrDefault("API_URL", "http://127.0.0.1:5080/api/v1/")) };
+
+        public static void SetToken(string token)
+        {
+            Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
+        }
+
+        public static void ClearToken()
+        {
+            Client.DefaultRequestHeaders.Authorization = null;
+        }
+
+        public static void updateUrl(string url)
+        {
+            var token = client?.DefaultRequestHeaders.Authorization;
+            client = new HttpClient { BaseAddress = new Uri(url) };
+            client.DefaultRequestHeaders.Authorization = token;
+        }
+    }
+}

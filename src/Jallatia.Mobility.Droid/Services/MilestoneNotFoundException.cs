@@ -1,0 +1,8 @@
+using System;
+
+namespace Jallatia.Mobility.Services
+{
+    public class MilestoneNotFoundException : Exception
+    {
+    }
+}

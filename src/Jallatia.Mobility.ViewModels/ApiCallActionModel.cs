@@ -1,0 +1,7 @@
+namespace Jallatia.Mobility.ViewModels
+{
+    public class ApiCallActionModel
+    {
+        public string url { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Jallatia.Mobility.Constants
+{
+    public static class Constants
+    {
+    }
+}
