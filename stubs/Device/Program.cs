@@ -9,7 +9,9 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using AndroidStub;
+using Com.Instabug.Library;
 using Plugin.Settings;
+using WindowsAzure.Messaging;
 
 if (args.Length < 1)
 {
@@ -22,7 +24,7 @@ Directory.CreateDirectory(Path.Combine(home, "Documents"));
 Environment.SetEnvironmentVariable("HOME", home);
 CrossSettings.Current.AddOrUpdateValue("API_URL", args[0]);
 
-int toasts = 0, intents = 0;
+int toasts = 0, intents = 0, feedback = 0, pushes = 0;
 Do(() => Phone.Start(Assembly.Load("Jallatia.Mobility.Droid")));
 for (string line; (line = Console.ReadLine()) != null && line.Trim() != "quit";)
 {
@@ -103,7 +105,9 @@ void Print()
     }
     foreach (var toast in Phone.Toasts.Skip(toasts)) Console.WriteLine("toast: " + toast);
     foreach (var intent in Phone.Intents.Skip(intents).Where(i => i.Component == null)) Console.WriteLine($"intent: {intent.Action} {intent.Data} {intent.Type}".TrimEnd());
-    (toasts, intents) = (Phone.Toasts.Count, Phone.Intents.Count);
+    if (Instabug.Shown > feedback) Console.WriteLine("instabug: feedback screen");
+    foreach (var r in NotificationHub.Registrations.Skip(pushes)) Console.WriteLine($"push: registered {r.PNSHandle} [{string.Join(", ", r.Tags)}]");
+    (toasts, intents, feedback, pushes) = (Phone.Toasts.Count, Phone.Intents.Count, Instabug.Shown, NotificationHub.Registrations.Count);
 }
 
 // Each visible view with an id or a text: id, type, text, state; lists with their rows.

@@ -36,7 +36,7 @@ namespace AndroidStub
         public static readonly List<string> Toasts = new List<string>();
         /// <summary>The dialogs on screen, in the order shown.</summary>
         public static readonly List<Dialog> Dialogs = new List<Dialog>();
-        /// <summary>The permissions the user granted.</summary>
+        /// <summary>The permissions the user granted, kept in the data folder's "permissions" file.</summary>
         public static readonly HashSet<string> Granted = new HashSet<string>();
         public static View Focused { get; internal set; }
         /// <summary>The activity on screen.</summary>
@@ -46,6 +46,7 @@ namespace AndroidStub
         public static Java.Lang.Object Dialog =>
             Dialogs.LastOrDefault(d => d.Context == Top) ?? (Java.Lang.Object)(Top as FragmentActivity)?.SupportFragmentManager.Fragments.LastOrDefault(f => f is DialogFragment && f.View != null);
 
+        static string GrantedFile => Path.Combine(DataDir, "permissions");
         static string AppDir => Path.GetDirectoryName(App.Location);
         static XElement Manifest => manifest ??= XElement.Load(Path.Combine(AppDir, "Properties", "AndroidManifest.xml"));
         static IEnumerable<string> Declared => Manifest.Elements("uses-permission").Select(e => (string)e.Attribute(android + "name"));
@@ -64,6 +65,7 @@ namespace AndroidStub
             Focused = null;
             // A normal permission is granted when the app is installed, a dangerous one when the user allows it.
             Granted.UnionWith(Declared.Where(p => p == Android.Manifest.Permission.UseFingerprint));
+            if (File.Exists(GrantedFile)) Granted.UnionWith(File.ReadAllLines(GrantedFile));
             LocationManager.Instance.Listeners.Clear();
             FingerprintManager.Waiting = default;
             var types = app.GetTypes();
@@ -187,6 +189,7 @@ namespace AndroidStub
         internal static void RequestPermissions(Activity activity, string[] permissions, int requestCode)
         {
             Granted.UnionWith(permissions.Where(Declared.Contains));
+            File.WriteAllLines(GrantedFile, Granted);
             var results = permissions.Select(p => Granted.Contains(p) ? Permission.Granted : Permission.Denied).ToArray();
             Post(() => activity.OnRequestPermissionsResult(requestCode, permissions, results));
         }
