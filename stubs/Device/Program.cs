@@ -120,7 +120,7 @@ void Views(View root)
         var line = $"  {id ?? "-"} {view.GetType().Name}";
         if (view is TextView t) line += $" \"{t.Text}\"" + (t.Text == "" && t.Hint != null ? $" ({t.Hint})" : "");
         if (view is Android.Webkit.WebView w) line += " " + w.Url;
-        if (view is ImageView) line += " " + Phone.Shown(view);
+        if (view is not TextView && Phone.Shown(view) is string shown) line += " " + shown;
         if (view is CompoundButton c) line += c.Checked ? " checked" : " unchecked";
         if (!view.Enabled) line += " disabled";
         Console.WriteLine(line);

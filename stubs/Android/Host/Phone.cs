@@ -14,6 +14,7 @@ using Android.Net;
 using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
+using Google.Android.Material.Tabs;
 
 namespace AndroidStub
 {
@@ -112,10 +113,23 @@ namespace AndroidStub
             .Select(i => string.Join(" | ", Views(list.adapter.GetView(i, null, list)).Select(Shown).Where(t => !string.IsNullOrEmpty(t))));
 
         /// <summary>What a view shows: a text view its text, an image view its image resource's name.</summary>
-        public static string Shown(View view) => view is TextView t ? t.Text : view is ImageView i && i.ImageResource != 0 ? "@" + Name("drawable", i.ImageResource) : null;
+        public static string Shown(View view) => view switch
+        {
+            TextView t => t.Text,
+            ImageView i when i.ImageResource != 0 => "@" + Name("drawable", i.ImageResource),
+            TabLayout l => string.Join(" | ", Tabs(l).Select((t, i) => i == l.SelectedTabPosition ? $"[{t.Text}]" : t.Text)),
+            _ => null
+        };
+
+        static IEnumerable<TabLayout.Tab> Tabs(TabLayout layout) => Enumerable.Range(0, layout.TabCount).Select(layout.GetTabAt);
 
         /// <summary>A tap on an enabled view (a compound button toggles).</summary>
-        public static void Click(string idOrText) => Run(() => Reach(idOrText).PerformClick());
+        public static void Click(string idOrText) => Run(() =>
+        {
+            var tab = Find(idOrText) == null ? Views().OfType<TabLayout>().SelectMany(Tabs).FirstOrDefault(t => t.Text == idOrText) : null;
+            if (tab != null) tab.Select();
+            else Reach(idOrText).PerformClick();
+        });
 
         /// <summary>Types the text into the text field (replacing what it held).</summary>
         public static void Type(string id, string text) => Run(() =>

@@ -28,6 +28,13 @@ namespace Google.Android.Material.Tabs
             if (setSelected) tab.Select();
         }
 
+        /// <summary>A TabItem from the layout becomes a tab; the first one is selected.</summary>
+        public override void AddView(global::Android.Views.View child)
+        {
+            if (child is TabItem item) AddTab(NewTab().SetText(item.Text), TabCount == 0);
+            else base.AddView(child);
+        }
+
         public void RemoveAllTabs()
         {
             tabs.Clear();
@@ -61,5 +68,11 @@ namespace Google.Android.Material.Tabs
 
             public Tab Tab { get; }
         }
+    }
+
+    /// <summary>A tab declared in a layout.</summary>
+    public class TabItem : global::Android.Widget.TextView
+    {
+        public TabItem(global::Android.Content.Context context) : base(context) { }
     }
 }
