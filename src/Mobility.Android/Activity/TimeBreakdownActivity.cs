@@ -121,7 +121,7 @@ namespace Jallatia.Mobility.Droid
             
             if (serviceRequest.Status == SRStatus.Closed)
             {
-                _model = await _timeService.refreshTimeFromAPI(_requestId);
+                _model = await _timeService.refreshTimeFromAPI(_requestId) ?? _timeService.LoadAllTimeBreakdownFromDB(_requestId);
             }
             else
             {
@@ -324,6 +324,7 @@ namespace Jallatia.Mobility.Droid
             try
             {
                 _timeService.SaveTimeToDB(model);
+                if (model.Message != null) Toast.MakeText(this, model.Message, ToastLength.Short).Show();
 
             }
             catch
