@@ -32,7 +32,7 @@ namespace Jallatia.Mobility.Droid.Dialogs
         public void reset(Activity activity, DateTimeOffset time, TimePickerDialog.IOnTimeSetListener listener)
         {
             _activity = activity;
-            _time = time;
+            _time = time.ToLocalTime();
             _listener = listener;
         }
 

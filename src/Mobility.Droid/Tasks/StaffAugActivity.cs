@@ -53,6 +53,8 @@ namespace Jallatia.Mobility.Droid
 
             btnCheckIn = FindViewById<ImageButton>(Resource.Id.btnCheckIn);
             btnCheckOut = FindViewById<ImageButton>(Resource.Id.btnCheckOut);
+            btnCheckIn.Click += async (s, e) => { _model = await _srLoginService.CheckIn(_model.SRID) ?? _model; processResults(); };
+            btnCheckOut.Click += async (s, e) => { _model = await _srLoginService.CheckOut(_model.SRID) ?? _model; processResults(); };
 
            
             lblNoSR = FindViewById<TextView>(Resource.Id.lblNoSR);

@@ -49,15 +49,11 @@ namespace Jallatia.Mobility.Services
 
             var url = $"srs/{SRID}/distance-from-site?locationId={locId}";
             var response = await _webServices.Get<APIDistance>(url).ConfigureAwait(false);
-            if (response == null || response.StatusCode != HttpStatusCode.OK || string.IsNullOrEmpty(response.Content))
+            if (response == null || response.StatusCode != HttpStatusCode.OK || response.Value == null)
                 return true;
 
-            double distance;
-            if (double.TryParse(response.Content, out distance))
-            {
-                if (distance > _settings.srLoginAllowedDistance)
-                    return false;
-            }
+            if (response.Value.distance > _settings.srLoginAllowedDistance)
+                return false;
                 return true;
             }
             catch (Exception ex)
