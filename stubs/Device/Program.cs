@@ -42,6 +42,8 @@ void Command(string name, string rest)
     {
         case "type": Phone.Type(words[0], rest.Substring(words[0].Length).Trim()); break;
         case "click": case "check": case "dialog": Phone.Click(rest); break;
+        case "hold": Phone.Hold(rest); break;
+        case "pull": Phone.Pull(rest); break;
         case "item": Phone.Item(words[0], int.Parse(words[1])); break;
         case "select": Phone.Select(words[0], int.Parse(words[1])); break;
         case "menu": Phone.Menu(rest); break;
@@ -51,7 +53,7 @@ void Command(string name, string rest)
         case "network": Phone.Network(words[0] == "on"); break;
         case "finger": Phone.Finger(words[0] == "ok"); break;
         case "photo": DeviceState.PictureFile = Path.GetFullPath(rest); break;
-        default: throw new ArgumentException("commands: type ID TEXT, click ID|TEXT, check ID, item LIST POS, select SPINNER POS, menu TITLE, back, dialog TEXT, start ACTIVITY [key=value...], location LAT LON, network on|off, finger ok|fail, photo FILE, quit");
+        default: throw new ArgumentException("commands: type ID TEXT, click ID|TEXT, hold ID|TEXT, pull ID, check ID, item LIST POS, select SPINNER POS, menu TITLE, back, dialog TEXT, start ACTIVITY [key=value...], location LAT LON, network on|off, finger ok|fail, photo FILE, quit");
     }
 }
 
@@ -104,24 +106,27 @@ void Print()
             break;
     }
     foreach (var toast in Phone.Toasts.Skip(toasts)) Console.WriteLine("toast: " + toast);
-    foreach (var intent in Phone.Intents.Skip(intents).Where(i => i.Component == null)) Console.WriteLine($"intent: {intent.Action} {intent.Data} {intent.Type}".TrimEnd());
+    foreach (var intent in Phone.Intents.Skip(intents).Where(i => i.Component == null)) Console.WriteLine($"intent: {intent.Action} {intent.Data} {intent.Type}".TrimEnd()
+        + string.Concat(Phone.Extras(intent).Select(e => $"\n  {e.Key}={(e.Value is long ms ? DateTimeOffset.FromUnixTimeMilliseconds(ms).ToLocalTime().ToString("yyyy-MM-dd HH:mm") : e.Value)}")));
     if (Instabug.Shown > feedback) Console.WriteLine("instabug: feedback screen");
     foreach (var r in NotificationHub.Registrations.Skip(pushes)) Console.WriteLine($"push: registered {r.PNSHandle} [{string.Join(", ", r.Tags)}]");
     (toasts, intents, feedback, pushes) = (Phone.Toasts.Count, Phone.Intents.Count, Instabug.Shown, NotificationHub.Registrations.Count);
 }
 
-// Each visible view with an id or a text: id, type, text, state; lists with their rows.
+// Each visible view with an id, a text or input: id (or handle of an input made in code), type, text, state; lists with their rows.
 void Views(View root)
 {
     foreach (var view in Phone.Views(root))
     {
         var id = Phone.Name("id", view.Id);
-        if (id == null && string.IsNullOrEmpty(Phone.Shown(view)) && view is not AdapterView) continue;
-        var line = $"  {id ?? "-"} {view.GetType().Name}";
+        if (id == null && string.IsNullOrEmpty(Phone.Shown(view)) && view is not (AdapterView or EditText)) continue;
+        bool input = view is EditText or CompoundButton or AdapterView or ImageView;
+        var line = $"  {id ?? (input ? Phone.Handle(view, Phone.Views(root)) : "-")} {view.GetType().Name}";
         if (view is TextView t) line += $" \"{t.Text}\"" + (t.Text == "" && t.Hint != null ? $" ({t.Hint})" : "");
         if (view is Android.Webkit.WebView w) line += " " + w.Url;
         if (view is not TextView && Phone.Shown(view) is string shown) line += " " + shown;
         if (view is CompoundButton c) line += c.Checked ? " checked" : " unchecked";
+        if (view.BackgroundColor is Android.Graphics.Color bg) line += $" #{bg & 0xFFFFFF:X6}";
         if (!view.Enabled) line += " disabled";
         Console.WriteLine(line);
         if (view is AdapterView list)

@@ -90,7 +90,7 @@ namespace EspServer
             }));
             g.MapGet("srs/{id:int}", H((c, u, b) => FindSr(c, u, false, out var sr) ?? Ok(SrVm(sr))));
             g.MapGet("srs/{id:int}/site-history", H((c, u, b) => FindSr(c, u, false, out var sr)
-                ?? Ok(S.srs.Where(x => x.ctnId == sr.ctnId && x.id != sr.id).OrderByDescending(x => D(x.apptStart)).Select(SrVm).ToList())));
+                ?? Ok(S.srs.Where(x => x.ctnId == sr.ctnId && D(x.apptStart) < D(sr.apptStart)).OrderByDescending(x => D(x.apptStart)).Select(SrVm).ToList())));
             g.MapGet("srs/{id:int}/color", H((c, u, b) => FindSr(c, u, false, out var sr) ?? Ok(new { Stat(sr.statusId).color })));
             g.MapGet("srs/{id:int}/close-code", H((c, u, b) => FindSr(c, u, false, out var sr) ?? Ok(new { sr.closeCode })));
             g.MapGet("srs/{id:int}/dynamic-buttons", H((c, u, b) => FindSr(c, u, false, out var sr) ?? Ok(sr.buttons.Select(x => ButtonVm(sr, x)).ToList())));

@@ -38,7 +38,7 @@ namespace Jallatia.Mobility.Droid.ServiceRequests
             var item = _items[position];
             var view = convertView ?? _context.LayoutInflater.Inflate(Resource.Layout.ServiceRequestListRow, parent, false);
 
-            view.FindViewById<ImageView>(Resource.Id.photoImageView).SetBackgroundColor(Color.ParseColor(item.Color));
+            view.FindViewById<ImageView>(Resource.Id.photoImageView).SetBackgroundColor(Color.ParseColor(item.Color ?? "#757575"));
             view.FindViewById<TextView>(Resource.Id.lblSRID).Text = $"SR: {item.SRID}";
             view.FindViewById<TextView>(Resource.Id.closureOffloading).Visibility = item.closureOffloadingEnabled ? ViewStates.Visible : ViewStates.Gone;
             view.FindViewById<TextView>(Resource.Id.lblDateTime).Text = _siteHistory && item.CloseDate.HasValue

@@ -282,7 +282,7 @@ namespace Jallatia.Mobility.Services
             {
                 if (action.type == "callback")
                 {
-                    callbackActions[viewId] = new CallbackViewModel { srId = srId, selectedReasonId = action.selectedReasonId, showOptions = action.showOptions, Text = action.text };
+                    callbackActions[viewId] = new CallbackViewModel { srId = srId, selectedReasonId = action.selectedReasonId, showOptions = action.showOptions, Text = action.text, allowCancel = true };
                 }
                 else if (action.type == "apiCall")
                 {

@@ -40,6 +40,8 @@ namespace AndroidStub
         /// <summary>The permissions the user granted, kept in the data folder's "permissions" file.</summary>
         public static readonly HashSet<string> Granted = new HashSet<string>();
         public static View Focused { get; internal set; }
+        /// <summary>An intent's extras by name.</summary>
+        public static IReadOnlyDictionary<string, object> Extras(Intent intent) => intent.Extras.Values;
         /// <summary>The activity on screen.</summary>
         public static Activity Top => Activities.LastOrDefault();
 
@@ -104,9 +106,14 @@ namespace AndroidStub
             _ => Views(Top?.Window.DecorView)
         };
 
-        /// <summary>The reachable view with that id name (Resource.Id) or, failing that, that text; null when none.</summary>
+        /// <summary>The reachable view with that id name (Resource.Id), that text or that handle (see Handle); null when none.</summary>
         public static View Find(string idOrText) =>
-            Views().FirstOrDefault(v => Name("id", v.Id) == idOrText) ?? Views().FirstOrDefault(v => (v as TextView)?.Text == idOrText);
+            Views().FirstOrDefault(v => Name("id", v.Id) == idOrText) ?? Views().FirstOrDefault(v => (v as TextView)?.Text == idOrText)
+            ?? Views().FirstOrDefault(v => Handle(v, Views()) == idOrText);
+
+        /// <summary>A view by its type and rank among the views of that type, e.g. "EditText#2" (for views made in code without an id).</summary>
+        public static string Handle(View view, IEnumerable<View> among) =>
+            $"{view.GetType().Name}#{among.TakeWhile(v => v != view).Count(v => v.GetType() == view.GetType()) + 1}";
 
         /// <summary>The rows of a list or spinner as its adapter makes them: the texts of each row, joined with " | ".</summary>
         public static IEnumerable<string> Rows(AdapterView list) => Enumerable.Range(0, list.adapter?.Count ?? 0)
@@ -117,19 +124,27 @@ namespace AndroidStub
         {
             TextView t => t.Text,
             ImageView i when i.ImageResource != 0 => "@" + Name("drawable", i.ImageResource),
+            ImageView { Picture: { } p } => $"picture {p.Width}x{p.Height}",
             TabLayout l => string.Join(" | ", Tabs(l).Select((t, i) => i == l.SelectedTabPosition ? $"[{t.Text}]" : t.Text)),
             _ => null
         };
 
         static IEnumerable<TabLayout.Tab> Tabs(TabLayout layout) => Enumerable.Range(0, layout.TabCount).Select(layout.GetTabAt);
 
-        /// <summary>A tap on an enabled view (a compound button toggles).</summary>
+        /// <summary>A tap on an enabled view (a compound button toggles, a text field takes the focus; a view made unclickable ignores it).</summary>
         public static void Click(string idOrText) => Run(() =>
         {
             var tab = Find(idOrText) == null ? Views().OfType<TabLayout>().SelectMany(Tabs).FirstOrDefault(t => t.Text == idOrText) : null;
             if (tab != null) tab.Select();
-            else Reach(idOrText).PerformClick();
+            else if (Reach(idOrText) is EditText field) { field.RequestFocus(); field.PerformClick(); }
+            else if (Reach(idOrText) is { Clickable: true } view) view.PerformClick();
         });
+
+        /// <summary>The pull-down on a refresh layout.</summary>
+        public static void Pull(string id) => Run(() => ((AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout)Reach(id)).PerformRefresh());
+
+        /// <summary>A long press on an enabled view.</summary>
+        public static void Hold(string idOrText) => Run(() => Reach(idOrText).PerformLongClick());
 
         /// <summary>Types the text into the text field (replacing what it held).</summary>
         public static void Type(string id, string text) => Run(() =>

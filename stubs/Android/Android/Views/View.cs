@@ -35,23 +35,26 @@ namespace Android.Views
         public virtual bool ClipToOutline { get; set; }
         public virtual float Alpha { get; set; } = 1;
         public virtual Drawable Background { get; set; }
+        /// <summary>Host: the colour SetBackgroundColor gave, shown by the device.</summary>
+        public Color? BackgroundColor { get; private set; }
         public virtual TextAlignment TextAlignment { get; set; }
         public virtual ViewGroup.LayoutParams LayoutParameters { get; set; }
         public IViewParent Parent { get; internal set; }
         public IBinder WindowToken => null;
 
-        // Nothing is measured or laid out.
+        // Nothing is laid out; only an image view measures itself (ImageView.Measure).
         public int Width => 0;
-        public int MeasuredWidth => 0;
+        public int MeasuredWidth { get; protected set; }
 
         public static int GenerateViewId() => ++nextId;
 
-        // As in Xamarin, adding a Click handler makes the event the view's click listener, replacing one set before.
-        public event EventHandler Click { add { click += value; onClick = null; } remove { click -= value; } }
+        // As in Xamarin, adding a Click handler makes the event the view's click listener, replacing one set before;
+        // as in Android, a listener makes the view clickable.
+        public event EventHandler Click { add { click += value; onClick = null; Clickable = true; } remove { click -= value; } }
         public event EventHandler<FocusChangeEventArgs> FocusChange;
         public event EventHandler<LongClickEventArgs> LongClick;
 
-        public virtual void SetOnClickListener(IOnClickListener l) { onClick = l; click = null; }
+        public virtual void SetOnClickListener(IOnClickListener l) { onClick = l; click = null; Clickable = true; }
 
         public virtual bool PerformClick()
         {
@@ -85,8 +88,8 @@ namespace Android.Views
 
         public virtual void BringToFront() { }
         public virtual void Invalidate() { }
-        public void Measure(int widthMeasureSpec, int heightMeasureSpec) { }
-        public virtual void SetBackgroundColor(Color color) { }
+        public virtual void Measure(int widthMeasureSpec, int heightMeasureSpec) { }
+        public virtual void SetBackgroundColor(Color color) { BackgroundColor = color; }
         public virtual void SetBackgroundResource(int resid) { }
         public virtual void SetPadding(int left, int top, int right, int bottom) { }
 
