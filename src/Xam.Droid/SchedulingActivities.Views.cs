@@ -28,7 +28,8 @@ namespace Jallatia.Mobility.Droid
         RadioGroup yesNo => FindViewById<RadioGroup>(Resource.Id.yesNo);
         RadioButton yes => FindViewById<RadioButton>(Resource.Id.yes);
         RadioButton no => FindViewById<RadioButton>(Resource.Id.no);
-        TableLayout dateTimeTable => FindViewById<TableLayout>(Resource.Id.dateTimeTable);
+        TableLayout _dateTimeTable;
+        TableLayout dateTimeTable => _dateTimeTable ??= FindViewById<TableLayout>(Resource.Id.dateTimeTable); // kept once found: OnCreate moves it
         TextView question2 => FindViewById<TextView>(Resource.Id.question2);
         LinearLayout dateTimeLinearLayout => FindViewById<LinearLayout>(Resource.Id.dateTimeLinearLayout);
         EditText date => FindViewById<EditText>(Resource.Id.date);

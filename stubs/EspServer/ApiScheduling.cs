@@ -78,7 +78,8 @@ namespace EspServer
         }
 
         /// <summary>Best offer: 409 when the SR is taken, else 200. Travel bid: 403 when the SR is not in reverse
-        /// auction, 409 above its travel budget, else accepted: 200 and scheduled when rescheduleIfAccepted, else 204.</summary>
+        /// auction, 409 above its travel budget or from an unqualified engineer, else accepted: 200 and scheduled
+        /// when rescheduleIfAccepted, else 204.</summary>
         IResult Offer(HttpContext c, User u, Body b, bool auction)
         {
             if (FindSr(c, u, false, out var sr) is { } e) return e;
@@ -93,7 +94,7 @@ namespace EspServer
             bool taken = sr.userId != 0 && sr.userId != u.id || IsClosed(sr);
             if (!auction) bid.result = taken ? 409 : 200;
             else if (taken || sr.statusId != Auction) bid.result = 403;
-            else if (amount > (decimal)sr.travelBudget) bid.result = 409;
+            else if (amount > (decimal)sr.travelBudget || !Qualified(u, CtnOf(sr))) bid.result = 409;
             else if (!b.rescheduleIfAccepted) bid.result = 204;
             else
             {

@@ -240,7 +240,7 @@ namespace Jallatia.Mobility.Services
 
             zip = zip.Trim().ToUpper();
 
-            return Regex.IsMatch(zip, @"^[0-9]{5}|[A-Z]{1}[0-9]{1}[A-Z]{1}[0-9]{1}[A-Z]{1}[0-9]{1}$");
+            return Regex.IsMatch(zip, @"^([0-9]{5}|[A-Z]{1}[0-9]{1}[A-Z]{1}[0-9]{1}[A-Z]{1}[0-9]{1})$");
         }
 
         private string getAccessHours(string accessHoursStart, string accessHoursEnd, int? accessHoursDays, Boolean daysOnly = false)
