@@ -121,7 +121,7 @@ namespace Jallatia.Mobility.Droid
             foreach(var submissions in _model.photoSubmissions){
 
                 var isLast = submissions == _model.photoSubmissions.Last();
-                var isEly = _model.State == DeliverableState.PendingSubmission || _model.State == DeliverableState.Remediating;
+                var isEly = _model.State == DeliverableState.New || _model.State == DeliverableState.PendingSubmission || _model.State == DeliverableState.Remediating;
                 var isEditable = isLast && isEly;
 
                 foreach (DeliverableNotesViewModel note in submissions.Notes)
@@ -681,7 +681,7 @@ namespace Jallatia.Mobility.Droid
             }
             
             _model = await _deliverablesService.SaveDeliverable(_model);
-            _model.State = DeliverableState.Submitted;
+            if (!_model.err) _model.State = DeliverableState.Submitted;
             _deliverablesService.UpdateDeliverable(_model);
             _btnAddPhoto.Enabled = false;
             _btnSubmit.Enabled = false;

@@ -132,6 +132,7 @@ namespace Jallatia.Mobility.Services
 
         public async Task<DeliverableViewModel> SaveDeliverable(DeliverableViewModel model)
         {
+            model.err = false;
             if (!CanAddNewPhoto(model))
             {
                 model.err = true;
