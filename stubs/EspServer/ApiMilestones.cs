@@ -77,6 +77,9 @@ namespace EspServer
             fields.FirstOrDefault(l => l.required && values.FirstOrDefault(d => d.fieldId == l.fieldId)?.value is null or "" or "[]") is { } l
                 ? Err(409, $"{Field(l.fieldId).name} is required.") : null;
 
+        /// <summary>A required field may stay empty once the engineer explained why in a "myESP exception" note.</summary>
+        bool Explained(string owner, int id) => S.notes.Any(n => n.owner == owner && n.ownerId == id && n.option == "myESP exception");
+
         static IResult Changed(List<Datum> data, string hash) => GroupHash(data) == hash ? Results.NoContent() : Err(409, "The custom data has changed.");
 
         void MapMilestones(RouteGroupBuilder g)
@@ -106,7 +109,7 @@ namespace EspServer
                     if (why != null) return Err(409, why);
                 }
                 foreach (var x in data) Upsert(m.id, 0, x.milestoneCustomField.id, x.value);
-                if (b.status == MsPendingReview && Missing(type.fields, Data(m.id, 0)) is { } missing) return missing;
+                if (b.status == MsPendingReview && !Explained("milestone", m.id) && Missing(type.fields, Data(m.id, 0)) is { } missing) return missing;
                 if (b.status != 0) m.statusId = b.status;
                 return Ok(MsVm(m));
             }));
@@ -145,7 +148,7 @@ namespace EspServer
                 if (closure && S.milestones.Any(m => m.srId == sr.id && (m.statusId == MsInProgress || m.statusId == MsOnHold)))
                     return Err(409, "A milestone of this SR is still open.");
                 foreach (var x in items) Upsert(0, sr.id, x.customFieldId, x.value);
-                if (closure && Missing(grp.fields, Data(0, sr.id)) is { } missing) return missing;
+                if (closure && !Explained("sr", sr.id) && Missing(grp.fields, Data(0, sr.id)) is { } missing) return missing;
                 if (closure) sr.closureRequested = true;
                 return DataVm(c, Data(0, sr.id));
             }));

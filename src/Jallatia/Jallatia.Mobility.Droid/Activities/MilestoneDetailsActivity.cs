@@ -1692,7 +1692,7 @@ namespace Jallatia.Mobility.Droid
             foreach (var customData in _customDataLocal)
             {
                 var customField = _customFields.Find(x => x.customFieldId == customData.customFieldId);
-                if (customField.fieldName.Contains("Date and Time"))
+                if (customField.fieldTypeDescription.Contains("Date and Time"))
                 {
                     if (!dateTimeParity.ContainsKey(customField.id))
                     {

@@ -94,8 +94,15 @@ namespace Android.Widget
 
         public virtual Drawable Drawable { get; private set; }
 
-        public virtual void SetImageBitmap(Bitmap bm) => Drawable = bm == null ? null : new Drawable();
-        public virtual void SetImageDrawable(Drawable drawable) => Drawable = drawable;
+        public virtual void SetImageBitmap(Bitmap bm) => (Picture, Drawable) = (bm, bm == null ? null : new Drawable());
+        public virtual void SetImageDrawable(Drawable drawable) => (Picture, Drawable) = (null, drawable);
+        /// <summary>The bitmap last set, for the device to show.</summary>
+        public Bitmap Picture { get; private set; }
+
+        // With an exact height the width follows the picture's proportions.
+        public override void Measure(int widthMeasureSpec, int heightMeasureSpec) =>
+            MeasuredWidth = Picture == null ? 0 : Picture.Width * (heightMeasureSpec & 0x3FFFFFFF) / Picture.Height;
+
         /// <summary>The image resource last set, for the device to show.</summary>
         public int ImageResource { get; private set; }
 
