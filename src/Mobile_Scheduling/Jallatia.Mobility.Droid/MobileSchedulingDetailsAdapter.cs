@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Android.App;
 using Android.Views;
 using Android.Widget;
+using Jallatia.Mobility.Droid.Adapters;
 
 namespace Jallatia.Mobility.Droid.MobileScheduling
 {
@@ -11,29 +12,17 @@ namespace Jallatia.Mobility.Droid.MobileScheduling
         public string Body { get; set; }
     }
 
-    public class MobileSchedulingDetailsAdapter : BaseAdapter
+    public class MobileSchedulingDetailsAdapter : RowAdapter<MobileSchedulingDetailsModel>
     {
-        private readonly Activity _context;
-        private readonly List<MobileSchedulingDetailsModel> _items;
-
         public MobileSchedulingDetailsAdapter(Activity context, List<MobileSchedulingDetailsModel> items)
+            : base(context, items, Resource.Layout.MobileSchedulingDetailsListRow)
         {
-            _context = context;
-            _items = items;
         }
 
-        public override int Count => _items.Count;
-
-        public override Java.Lang.Object GetItem(int position) => null;
-
-        public override long GetItemId(int position) => position;
-
-        public override View GetView(int position, View convertView, ViewGroup parent)
+        protected override void Bind(View view, MobileSchedulingDetailsModel item)
         {
-            var view = convertView ?? _context.LayoutInflater.Inflate(Resource.Layout.MobileSchedulingDetailsListRow, parent, false);
-            view.FindViewById<TextView>(Resource.Id.lblHeader).Text = _items[position].Header;
-            view.FindViewById<TextView>(Resource.Id.lblBody).Text = _items[position].Body;
-            return view;
+            view.FindViewById<TextView>(Resource.Id.lblHeader).Text = item.Header;
+            view.FindViewById<TextView>(Resource.Id.lblBody).Text = item.Body;
         }
     }
 }

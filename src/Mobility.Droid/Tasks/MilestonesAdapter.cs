@@ -3,20 +3,17 @@ using Android.App;
 using Android.Graphics;
 using Android.Views;
 using Android.Widget;
+using Jallatia.Mobility.Droid.Adapters;
 using Jallatia.Mobility.Helpers;
 using Jallatia.Mobility.ViewModels;
 
 namespace Jallatia.Mobility.Droid.Milestones
 {
-    public class MilestonesAdapter : BaseAdapter
+    public class MilestonesAdapter : RowAdapter<MilestoneViewModel>
     {
-        private readonly Activity _context;
-        private readonly List<MilestoneViewModel> _items;
-
         public MilestonesAdapter(Activity context, List<MilestoneViewModel> items)
+            : base(context, items, Resource.Layout.MilestoneListRow)
         {
-            _context = context;
-            _items = items;
         }
 
         // False while the milestones are being refreshed: rows do not open.
@@ -24,17 +21,8 @@ namespace Jallatia.Mobility.Droid.Milestones
 
         public override bool IsEnabled(int position) => clicksEnabled;
 
-        public override int Count => _items.Count;
-
-        public override Java.Lang.Object GetItem(int position) => null;
-
-        public override long GetItemId(int position) => position;
-
-        public override View GetView(int position, View convertView, ViewGroup parent)
+        protected override void Bind(View view, MilestoneViewModel item)
         {
-            var item = _items[position];
-            var view = convertView ?? _context.LayoutInflater.Inflate(Resource.Layout.MilestoneListRow, parent, false);
-
             view.FindViewById<TextView>(Resource.Id.milestoneName).Text = item.name;
             var status = view.FindViewById<TextView>(Resource.Id.milestoneStatus);
             if (Common.milestoneStatuses.ContainsKey(item.status))
@@ -49,7 +37,6 @@ namespace Jallatia.Mobility.Droid.Milestones
             {
                 status.Visibility = ViewStates.Gone;
             }
-            return view;
         }
     }
 }
