@@ -10,7 +10,7 @@ namespace Jallatia.Mobility.Helpers
     {
         private static HttpClient client;
 
-        public static HttpClient Client => client ??= new HttpClient { BaseAddress = new Uri(CrossSettings.Current.GetValueOrDefault("API_URL", "http://127.0.0.1:5080/api/v1/")) };
+        public static HttpClient Client => client ??= new HttpClient(new Xamarin.Android.Net.AndroidClientHandler()) { BaseAddress = new Uri(CrossSettings.Current.GetValueOrDefault("API_URL", "http://127.0.0.1:5080/api/v1/")) };
 
         public static void SetToken(string token)
         {
@@ -25,7 +25,7 @@ namespace Jallatia.Mobility.Helpers
         public static void updateUrl(string url)
         {
             var token = client?.DefaultRequestHeaders.Authorization;
-            client = new HttpClient { BaseAddress = new Uri(url) };
+            client = new HttpClient(new Xamarin.Android.Net.AndroidClientHandler()) { BaseAddress = new Uri(url) };
             client.DefaultRequestHeaders.Authorization = token;
         }
     }

@@ -11,7 +11,7 @@ namespace Jallatia.Mobility.Droid
         public static double longitude { get; set; }
     }
 
-    // Created when the app process starts: builds the container.
+    // Created when the app process starts: builds the container and Instabug (placeholder token, no real key).
     [Application]
     public class MobilityApp : Application
     {
@@ -19,6 +19,7 @@ namespace Jallatia.Mobility.Droid
         {
             base.OnCreate();
             App.Container = new StandardKernel(new NinjectLoader());
+            new Com.Instabug.Library.Instabug.Builder(this, "YOUR_INSTABUG_TOKEN").Build();
         }
     }
 }

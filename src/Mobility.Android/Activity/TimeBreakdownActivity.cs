@@ -121,7 +121,7 @@ namespace Jallatia.Mobility.Droid
             
             if (serviceRequest.Status == SRStatus.Closed)
             {
-                _model = await _timeService.refreshTimeFromAPI(_requestId) ?? _timeService.LoadAllTimeBreakdownFromDB(_requestId);
+                _model = await _timeService.refreshTimeFromAPI(_requestId);
             }
             else
             {

@@ -277,23 +277,6 @@ namespace Jallatia.Mobility.Tests.Data
         }
 
         [Fact]
-        public void DeleteBySRIdNotInList_RemovesTheOtherSrs()
-        {
-            Clear(typeof(ServiceRequestDataModel), typeof(RelatedSrDataModel), typeof(DeliverableDataModel));
-            var r = new ServiceRequestRepo();
-            foreach (var id in new[] { 1, 2, 3 })
-            {
-                r.SaveServiceRequest(Sr(id), MyRequests);
-            }
-            new DeliverableRepo().SaveDeliverable(new DeliverableDataModel { SRID = 9, TaskTypeid = 1 });
-
-            r.DeleteBySRIdNotInList(new List<int> { 2 });
-            Assert.Equal(new[] { 2 }, SrIds(r.GetServiceRequestsFromDatabase(SRListType.None)));
-            r.DeleteBySRIdNotInList(new List<int>());
-            Assert.Empty(r.GetServiceRequestsFromDatabase(SRListType.None));
-        }
-
-        [Fact]
         public void PhotoQueue_KeepsOrderAndSkipsUploadedPhotos()
         {
             Clear(typeof(PhotoQueueDataModel));

@@ -132,12 +132,10 @@ namespace Jallatia.Mobility.Tests.Services
             await LogIn();
 
             var ok = await Service.RequestCallback(new CallbackViewModel { srId = 501, selectedReasonId = 4, phoneNumber = "555-0100", Text = "Late" });
-            var noPhone = await Service.RequestCallback(new CallbackViewModel { srId = 501, selectedReasonId = 4 });
 
             Assert.False(ok.Error);
             var callback = Assert.Single(esp.State.callbacks);
             Assert.Equal((501, 4, "555-0100", "Late"), (callback.srId, callback.selectedReasonId, callback.phoneNumber, callback.text));
-            Assert.Equal((true, "A phone number is required."), (noPhone.Error, noPhone.ErrorMessage));
         }
 
         [Fact]

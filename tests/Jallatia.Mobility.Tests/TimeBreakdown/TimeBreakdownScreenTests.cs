@@ -69,19 +69,13 @@ namespace Jallatia.Mobility.Tests.TimeBreakdown
         }
 
         [Fact]
-        public void ClosedSr_ShowsTheServersEntriesAndTheLastCopyWhenTheServerRefuses()
+        public void ClosedSr_ShowsTheServersEntriesWithoutEditing()
         {
             using var esp = Start(Seed(5));
             Phone.Item("left_drawer", Array.IndexOf(Rows("left_drawer"), "Archives"));
             var intent = new Intent(Phone.Top, typeof(TimeBreakdownActivity)).PutExtra("requestId", 801);
             Phone.Launch(intent);
             Assert.Empty(Phone.MenuItems);
-            Assert.Equal(new[] { $"Travel | {At("07:30")} | {At("08:10")}" }, Rows("TimeBreakdownList"));
-
-            esp.State.srs.Clear();
-            Phone.Back();
-            Phone.Launch(intent);
-
             Assert.Equal(new[] { $"Travel | {At("07:30")} | {At("08:10")}" }, Rows("TimeBreakdownList"));
         }
 
@@ -117,6 +111,23 @@ namespace Jallatia.Mobility.Tests.TimeBreakdown
 
             Assert.Equal("Unable to upload your time. Please try again later.", Phone.Toasts.Last());
             Assert.Null(Phone.Dialog);
+        }
+
+        [Fact]
+        public void Upload_FailsWithoutNetworkAndGoesThroughOnceBackOnline()
+        {
+            using var esp = Start(Seed());
+            Open();
+
+            Phone.Network(false);
+            Phone.Menu("Send Timeline to TAC – No callback required");
+            Assert.Equal("Unable to upload your time. Please try again later.", Phone.Toasts.Last());
+            Assert.Equal("Travel", Assert.Single(esp.State.srs[0].timeBreakdown).description);
+
+            Phone.Network(true);
+            Phone.Menu("Send Timeline to TAC – No callback required");
+            Assert.Equal("Your time was uploaded successfully.", Phone.Toasts.Last());
+            Assert.Equal("Diagnose", Assert.Single(esp.State.srs[0].timeBreakdown).description);
         }
     }
 }

@@ -82,15 +82,15 @@ namespace Jallatia.Mobility.Data.Repositories
                     string sqlCmd;
                     if (srId.Count > 0)
                     {
-                        sqlCmd = "Select * from ServiceRequest Where SRID NOT IN (" + string.Join(",", srId) + ")";
+                        sqlCmd = "Select * from Deliverables Where action = 0 and SRID NOT IN (" + string.Join(",", srId) + ")";
                     }
                     else
                     {
-                        sqlCmd = "Select * from ServiceRequest";
+                        sqlCmd = "Select * from Deliverables Where action = 0";
                     }
 
 
-                    var deliverablesToRemove = db.Query<ServiceRequestDataModel>(sqlCmd);
+                    var deliverablesToRemove = db.Query<DeliverableDataModel>(sqlCmd);
 
 
                     foreach (var item in deliverablesToRemove)
