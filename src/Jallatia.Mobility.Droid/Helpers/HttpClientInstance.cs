@@ -10,7 +10,10 @@ namespace Jallatia.Mobility.Helpers
     {
         private static HttpClient client;
 
-        public static HttpClient Client => client ??= new HttpClient(new Xamarin.Android.Net.AndroidClientHandler()) { BaseAddress = new Uri(CrossSettings.Current.GetValueOrDefault("API_URL", "http://127.0.0.1:5080/api/v1/")) };
+        public static HttpClient Client => client ??= Create(CrossSettings.Current.GetValueOrDefault("API_URL", "http://127.0.0.1:5080/api/v1/"));
+
+        // A client on Android's network stack.
+        private static HttpClient Create(string url) => new HttpClient(new Xamarin.Android.Net.AndroidClientHandler()) { BaseAddress = new Uri(url) };
 
         public static void SetToken(string token)
         {
@@ -25,7 +28,7 @@ namespace Jallatia.Mobility.Helpers
         public static void updateUrl(string url)
         {
             var token = client?.DefaultRequestHeaders.Authorization;
-            client = new HttpClient(new Xamarin.Android.Net.AndroidClientHandler()) { BaseAddress = new Uri(url) };
+            client = Create(url);
             client.DefaultRequestHeaders.Authorization = token;
         }
     }
