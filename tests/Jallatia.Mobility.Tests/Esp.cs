@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using AndroidStub;
 using Jallatia.Mobility.Data.Core;
 using Jallatia.Mobility.Droid;
 using Jallatia.Mobility.Helpers;
@@ -10,7 +11,7 @@ using Plugin.Settings;
 namespace Jallatia.Mobility.Tests
 {
     // A fresh install of the app pointed at EspServer (in-process on 127.0.0.1) started with the given seed
-    // (JSON text or an object), the container built as the app builds it at start.
+    // (JSON text or an object) on a phone with its network on, the container built as the app builds it at start.
     public sealed class Esp : IDisposable
     {
         public EspServer.Server Server { get; }
@@ -20,6 +21,7 @@ namespace Jallatia.Mobility.Tests
         public Esp(object seed)
         {
             Server = EspServer.Server.Start(seed as string ?? JsonConvert.SerializeObject(seed));
+            DeviceState.NetworkOn = true;
             File.Delete(Path.Combine(ConfigSettings.PersonalFolder, "plugin.settings.json"));
             var db = DbConnectionFactory.Instance;
             foreach (var table in db.QueryScalars<string>("SELECT name FROM sqlite_master WHERE type = 'table'"))

@@ -17,7 +17,7 @@ namespace Jallatia.Mobility.Tests.Screens
             var prefs = Path.Combine(Phone.DataDir, "shared_prefs");
             if (Directory.Exists(prefs)) Directory.Delete(prefs, true);
             File.Delete(Path.Combine(Phone.DataDir, "permissions"));
-            (DeviceState.NetworkOn, DeviceState.FingerprintHardware, DeviceState.FingerprintEnrolled) = (true, false, false);
+            (DeviceState.FingerprintHardware, DeviceState.FingerprintEnrolled) = (false, false);
             (DeviceState.Latitude, DeviceState.Longitude, App.Latitude, App.longitude) = (null, null, 0, 0);
             Phone.Start(typeof(App).Assembly);
             if (logIn) LogIn();
