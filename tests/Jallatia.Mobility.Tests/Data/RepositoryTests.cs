@@ -233,6 +233,8 @@ namespace Jallatia.Mobility.Tests.Data
             Assert.Equal("b2", r.GetById(rows[1].Id).Description);
             r.DeleteById(rows[0].Id);
             Assert.Equal("b2", Assert.Single(r.GetAllForSR(5)).Description);
+            r.SaveTimeBreakdown(rows[0]);
+            Assert.Equal(new[] { "a", "b2" }, r.GetAllForSR(5).Select(t => t.Description));
 
             var fresh = r.RefreshDataFromAPI(new List<TimeBreakdownViewModel> { new TimeBreakdownViewModel { ApiId = 70, StartTime = start, EndTime = start.AddHours(4) } }, 5);
             Assert.Equal(70, Assert.Single(fresh).ApiId);
@@ -256,6 +258,23 @@ namespace Jallatia.Mobility.Tests.Data
             Assert.Equal(new[] { 4 }, onlyInList.Values);
             Assert.Equal((int)SRListType.Archive, r.GetServiceRequestFromDatabase(2).srListType);
             Assert.Equal(new[] { 1, 4 }, SrIds(r.GetServiceRequestsFromDatabase(MyRequests)));
+        }
+
+        [Fact]
+        public void DeleteBySRIdNotInList_DropsTheDoneDeliverablesOfOtherSrs()
+        {
+            Clear(typeof(ServiceRequestDataModel), typeof(DeliverableDataModel));
+            var r = new ServiceRequestRepo();
+            r.SaveServiceRequest(Sr(1), MyRequests);
+            r.SaveServiceRequest(Sr(2), MyRequests);
+            foreach (var (srid, pending) in new[] { (1, false), (2, false), (2, true) })
+            {
+                DbConnectionFactory.Instance.Insert(new DeliverableDataModel { SRID = srid, Action = pending });
+            }
+
+            r.DeleteBySRIdNotInList(new List<int> { 1 });
+            Assert.Equal(new[] { (1, false), (2, true) }, DbConnectionFactory.Instance.Table<DeliverableDataModel>().ToList().Select(d => (d.SRID, d.Action)).OrderBy(d => d));
+            Assert.Equal(new[] { 1, 2 }, SrIds(r.GetServiceRequestsFromDatabase(MyRequests)));
         }
 
         [Fact]
@@ -286,6 +305,7 @@ namespace Jallatia.Mobility.Tests.Data
             Assert.Equal(new[] { "1.jpg", "2.jpg", "3.jpg" }, r.GetPhotosNotUploaded(3).Select(p => p.Name));
 
             r.UpdatePhotoUploadSuccess(saved[1].Id);
+            r.SavePhotos(saved, 3);
             Assert.Equal(new[] { "1.jpg", "3.jpg" }, r.GetPhotosNotUploaded(3).Select(p => p.Name));
             Assert.True(new PhotoRepo().GetPhoto(saved[1].Id).Uploaded);
         }

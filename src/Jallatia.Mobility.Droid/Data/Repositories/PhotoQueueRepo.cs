@@ -106,6 +106,7 @@ namespace Jallatia.Mobility.Data.Repositories
                 if (exisitingPhoto != null)
                 {
                     model.Id = exisitingPhoto.Id;
+                    model.Uploaded = exisitingPhoto.Uploaded;
                     lock (locker)
                     {
                         db.Update(model);

@@ -33,7 +33,8 @@ namespace Jallatia.Mobility.Data.Repositories
         {
             lock (locker)
             {
-                return Translate(db.Table<TimeBreakdownDataModel>().FirstOrDefault(x => x.Id == id));
+                var model = db.Table<TimeBreakdownDataModel>().FirstOrDefault(x => x.Id == id);
+                return model == null ? null : Translate(model);
             }
         }
 

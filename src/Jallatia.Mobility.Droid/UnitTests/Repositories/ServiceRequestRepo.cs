@@ -95,7 +95,7 @@ namespace Jallatia.Mobility.Data.Repositories
 
                     foreach (var item in deliverablesToRemove)
                     {
-                        db.Delete<ServiceRequestDataModel>(item.Id);
+                        db.Delete<DeliverableDataModel>(item.Id);
                     }
 
                 }
