@@ -6,6 +6,7 @@ using Jallatia.Mobility.ViewModels;
 using Microsoft.AppCenter.Crashes;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -57,7 +58,7 @@ namespace Jallatia.Mobility.Services
                 .Replace("{radius}", Radius.ToString());
 
             if (latitude != 0 && longitude != 0)
-                uri = $"{uri}&latitude={latitude}&longitude={longitude}";
+                uri = FormattableString.Invariant($"{uri}&latitude={latitude}&longitude={longitude}");
             else if (zip != null)
                 uri = $"{uri}&zip={zip}";
 
@@ -134,8 +135,8 @@ namespace Jallatia.Mobility.Services
             if (model.hardDate != null
                 && model.hardTime != null)
             {
-                var hardEtaString = ((DateTimeOffset)model.hardDate).ToString("MM/dd/yyyy") + " " + ((DateTimeOffset)model.hardTime).ToString("hh:mm tt") + model.timeZoneGmtDiffColons;
-                if (!DateTimeOffset.TryParse(hardEtaString, out DateTimeOffset parsedValue))
+                var hardEtaString = ((DateTimeOffset)model.hardDate).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) + " " + ((DateTimeOffset)model.hardTime).ToString("hh:mm tt", CultureInfo.InvariantCulture) + model.timeZoneGmtDiffColons;
+                if (!DateTimeOffset.TryParse(hardEtaString, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTimeOffset parsedValue))
                 {
                     Crashes.TrackError(new Exception("Error parsing hard ETA " + SRResponse.ctn.hardDate + " " + SRResponse.ctn.hardTime + " " + model.timeZoneGmtDiffColons + " for " + SRResponse.ctn.id));
                     return null;
@@ -226,7 +227,7 @@ namespace Jallatia.Mobility.Services
         private string FormatToHours(int Minutes)
         {
             TimeSpan t = TimeSpan.FromMinutes(Minutes);
-            var answer = t.ToString(@"hh\:mm");
+            var answer = ((int)t.TotalHours).ToString("00") + t.ToString(@"\:mm");
             return answer;
 
         }
@@ -331,8 +332,8 @@ namespace Jallatia.Mobility.Services
 
         private DateTimeOffset getTodayWithHardTime(string hardTime, string gmtDiffColons)
         {
-            var gmtStr = DateTime.Now.ToString("MM/dd/yyyy") + " " + hardTime + gmtDiffColons;
-            var success = DateTimeOffset.TryParse(gmtStr, out var gmtValue);
+            var gmtStr = DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) + " " + hardTime + gmtDiffColons;
+            var success = DateTimeOffset.TryParse(gmtStr, CultureInfo.InvariantCulture, DateTimeStyles.None, out var gmtValue);
             if (!success)
             {
                 throw new Exception();
@@ -355,7 +356,7 @@ namespace Jallatia.Mobility.Services
 
         private bool dateMatchesDayOfWeek(DateTime dateTime, Days validDays)
         {
-            bool success = Enum.TryParse(dateTime.ToString("ddd"), out Days currentDayOfWeek);
+            bool success = Enum.TryParse(dateTime.ToString("ddd", CultureInfo.InvariantCulture), out Days currentDayOfWeek);
             if (success)
             {
                 if ((validDays & currentDayOfWeek) == 0)
@@ -379,8 +380,8 @@ namespace Jallatia.Mobility.Services
             var endSplit = viewModel.accessHoursEnd.Split(":");
             var endTimeSpan = new TimeSpan(Convert.ToInt32(endSplit[0]), Convert.ToInt32(endSplit[1]), 0);
 
-            var earliestValue = DateTimeOffset.Parse(earliestIn.ToString("MM/dd/yyyy") + " 00:00" + viewModel.timeZoneGmtDiffColons) + startTimeSpan;
-            var latestValue = DateTimeOffset.Parse(latestIn.ToString("MM/dd/yyyy") + " 00:00" + viewModel.timeZoneGmtDiffColons) + endTimeSpan;
+            var earliestValue = DateTimeOffset.Parse(earliestIn.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) + " 00:00" + viewModel.timeZoneGmtDiffColons, CultureInfo.InvariantCulture) + startTimeSpan;
+            var latestValue = DateTimeOffset.Parse(latestIn.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) + " 00:00" + viewModel.timeZoneGmtDiffColons, CultureInfo.InvariantCulture) + endTimeSpan;
 
             earliestOut = earliestIn >= earliestValue ? earliestIn : earliestValue;
             latestOut = latestIn <= latestValue ? latestIn : latestValue;
@@ -411,7 +412,7 @@ namespace Jallatia.Mobility.Services
                 currentDate = currentDate.AddDays(1);
                 if (dateMatchesDayOfWeek(currentDate, accessHoursDays))
                 {
-                    validDateTimes.Add(DateTimeOffset.Parse(currentDate.ToString("MM/dd/yyyy") + " 00:00" + viewModel.timeZoneGmtDiffColons));
+                    validDateTimes.Add(DateTimeOffset.Parse(currentDate.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) + " 00:00" + viewModel.timeZoneGmtDiffColons, CultureInfo.InvariantCulture));
                 }
             } while (currentDate.Date != latest.Date);
 
@@ -680,7 +681,7 @@ namespace Jallatia.Mobility.Services
         {
             if (!_deviceSettings.IsNetworkConnected)
             {
-                return BestOfferResult.Success;
+                return BestOfferResult.TryAgain;
             }
 
             var uri = ("srs/{id}/best-offer").Replace("{id}", viewModel.SRID.ToString());
@@ -720,7 +721,7 @@ namespace Jallatia.Mobility.Services
         {
             if (!_deviceSettings.IsNetworkConnected)
             {
-                return BestOfferResult.Success;
+                return BestOfferResult.TryAgain;
             }
 
             var uri = ("srs/{id}/travel-bid").Replace("{id}", viewModel.SRID.ToString());

@@ -46,19 +46,31 @@ namespace Jallatia.Mobility.Tests.Scheduling
             Assert.Equal(valid, Rules.validateZip(zip));
         }
 
-        [Fact]
-        public void DateRanges_GroupTheAccessDaysByHoursAndTrimTheFirstAndLastDay()
+        // The phone's language and date order (de-DE: "Mo.", day first) change neither the days nor the dates of the ranges.
+        [Theory]
+        [InlineData("")]
+        [InlineData("de-DE")]
+        public void DateRanges_GroupTheAccessDaysByHoursAndTrimTheFirstAndLastDay(string culture)
         {
-            Assert.Equal(new[]
+            var phone = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo(culture);
+            try
             {
-                $"{Day(0)}: 10:00 AM-05:00 PM UTC",
-                $"{Day(1)}-{Day(4)}, {Day(7)}-{Day(8)}: 08:00 AM-05:00 PM UTC",
-                $"{Day(9)}: 08:00 AM-12:00 PM UTC",
-            }, Ranges(Job()));
+                Assert.Equal(new[]
+                {
+                    $"{Day(0)}: 10:00 AM-05:00 PM UTC",
+                    $"{Day(1)}-{Day(4)}, {Day(7)}-{Day(8)}: 08:00 AM-05:00 PM UTC",
+                    $"{Day(9)}: 08:00 AM-12:00 PM UTC",
+                }, Ranges(Job()));
 
-            var hard = Job();
-            hard.hardDate = new DateTimeOffset(Monday.AddDays(2));
-            Assert.Equal(new[] { $"{Day(2)}: 08:00 AM-05:00 PM UTC" }, Ranges(hard));
+                var hard = Job();
+                hard.hardDate = new DateTimeOffset(Monday.AddDays(2));
+                Assert.Equal(new[] { $"{Day(2)}: 08:00 AM-05:00 PM UTC" }, Ranges(hard));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = phone;
+            }
         }
 
         [Fact]
@@ -91,7 +103,7 @@ namespace Jallatia.Mobility.Tests.Scheduling
         }
 
         [Fact]
-        public async Task TravelBid_TheServersStatusBecomesTheResultAndOfflineNoSearchIsMade()
+        public async Task TravelBid_TheServersStatusBecomesTheResultAndOfflineNothingIsSentNorSearched()
         {
             using var esp = new Esp(new
             {
@@ -110,7 +122,33 @@ namespace Jallatia.Mobility.Tests.Scheduling
             Assert.Equal(BestOfferResult.SuccessNotRescheduled, await service.reverseAuctionBid(job, "20"));
 
             Esp.Get<IDeviceSettings>().IsNetworkConnected = false;
+            Assert.Equal(BestOfferResult.TryAgain, await service.reverseAuctionBid(job, "20"));
+            Assert.Equal(BestOfferResult.TryAgain, await service.bestOffer(job, "20"));
             Assert.Equal("Not available while offline", (await service.GetServiceRequest(25)).Single().ErrorMessage);
+        }
+
+        [Fact]
+        public async Task Search_NearThePhoneOnAGermanPhoneFindsTheJobWithItsFixedArrival()
+        {
+            using var esp = new Esp(new
+            {
+                users = new[] { new { id = 1, username = "jsmith", password = "Field#2024" } },
+                ctns = new[] { new { id = "C-1", latitude = 33.76, longitude = -84.39, timeZone = "Etc/UTC", hardDate = "2030-08-20", hardTime = "10:00" } },
+                srs = new object[] { new { id = 601, statusId = 1, ctnId = "C-1" } },
+            });
+            await LogIn();
+            var phone = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var job = (await Esp.Get<MobileSchedulingService>().GetServiceRequest(25, 33.75, -84.39)).Single();
+
+                Assert.Equal((601, new DateTimeOffset(2030, 8, 20, 10, 0, 0, TimeSpan.Zero)), (job.SRID, job.hardEta));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = phone;
+            }
         }
     }
 }
