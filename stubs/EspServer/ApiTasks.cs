@@ -16,7 +16,7 @@ namespace EspServer
             k.id, k.required,
             documents = k.documents.Select(d => new
             {
-                d.id, status = new { id = Array.IndexOf(DocStatuses, d.status) + 1, extDesc = d.status }, d.uploadDate,
+                d.id, status = d.status == null ? null : new { id = Array.IndexOf(DocStatuses, d.status) + 1, extDesc = d.status }, d.uploadDate,
                 files = S.files.Where(f => f.docId == d.id).Select(FileVm).ToList(),
                 docNotes = d.notes.Select(n => new { note = NoteVm(n) }).ToList(),
             }).ToList(),

@@ -129,7 +129,7 @@ namespace Jallatia.Mobility.Services
         {
             foreach (PushNotificationDataModel notification in notificationList)
             {
-                if (!notification.message.Contains(notification.srId.ToString()))
+                if (!notification.message.Contains($"SR{notification.srId}"))
                 {
                     notification.message += $" (SR{notification.srId})";
                 }

@@ -152,7 +152,10 @@ namespace Jallatia.Mobility.Services
                     {
                         isSameHour = true;
                     }
-                    isSameHour = false;
+                    else
+                    {
+                        isSameHour = false;
+                    }
                 }
             }
             return isSameHour;

@@ -94,7 +94,7 @@ namespace Jallatia.Mobility.Services
                 case 0:
                     response.Value.StatusCode = response.StatusCode;
                     response.Value.message = "Unable to refresh App settings";
-                    _errorHandler.ReportError(response.message);
+                    _errorHandler.ReportError(response.Value.message);
                     break;
             }
 

@@ -79,6 +79,18 @@ namespace Jallatia.Mobility.Tests.Deliverables
         }
 
         [Fact]
+        public async Task List_TakesADocumentTheServerSendsWithoutAStatus()
+        {
+            using var esp = await Start();
+            esp.State.tasks.Single(k => k.id == 8001).documents.Single().status = null;
+
+            var list = await Service.GetDeliverableBySRID(501);
+
+            Assert.False(list.err);
+            Assert.Null(list.Deliverables.Single(d => d.deliverableId == 8001).photoSubmissions.Single().status.extDesc);
+        }
+
+        [Fact]
         public async Task Window_AllowsPhotosOnlyInItAndUntilTheLastSubmissionIsUnderReview()
         {
             using var esp = await Start();

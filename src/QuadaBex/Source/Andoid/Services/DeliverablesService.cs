@@ -455,8 +455,8 @@ namespace Jallatia.Mobility.Services
                             {
                                 PhotoSubmissionViewModel photoSubmission = new PhotoSubmissionViewModel();
                                 photoSubmission.id = d.id;
-                                photoSubmission.status.id = d.status.id;
-                                photoSubmission.status.extDesc = d.status.extDesc;
+                                photoSubmission.status.id = d.status?.id ?? 0;
+                                photoSubmission.status.extDesc = d.status?.extDesc;
                                 photoSubmission.uploadDate = Helpers.Common.ConvertDateTimeStringToOffset(d.uploadDate);
                                 if (d.status != null)
                                 {
@@ -467,7 +467,7 @@ namespace Jallatia.Mobility.Services
                                 {
                                     DeliverablePhotoViewModel p = new DeliverablePhotoViewModel()
                                     {
-                                        DeliverableId = s.id,
+                                        DeliverableId = ct.id,
                                         photoId = file.id,
                                         Name = file.fileName,
                                         Status = PhotoStatus.Captured,
