@@ -68,6 +68,7 @@ namespace Jallatia.Mobility.Droid
             {
                 var toast = Toast.MakeText(this, model == null ? "There was a problem communicating with the server." : model.First().ErrorMessage, ToastLength.Long);
                 toast.Show();
+                model = null;
             }
 
             _model = model ?? new List<ServiceRequestViewModel>();

@@ -85,6 +85,7 @@ namespace Jallatia.Mobility.Droid
             {
                 Toast toast = Toast.MakeText(this, result == null ? "There was a problem communicating with the server." : result.First().ErrorMessage, ToastLength.Long);
                 toast.Show();
+                result = null;
             }
 
             _model = result ?? new List<ServiceRequestViewModel>();

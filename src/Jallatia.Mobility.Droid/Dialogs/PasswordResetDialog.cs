@@ -19,7 +19,10 @@ namespace Jallatia.Mobility.Droid.Dialogs
 
         public static PasswordResetDialog NewInstance(IPasswordResetListener listener, LoginResponseViewModel model)
         {
-            return new PasswordResetDialog { _listener = listener, _model = model };
+            var arguments = new Bundle();
+            arguments.PutString("message", model.message);
+            arguments.PutString("href", model.href);
+            return new PasswordResetDialog { _listener = listener, _model = model, Arguments = arguments };
         }
 
         public void setListener(IPasswordResetListener listener)
@@ -29,6 +32,7 @@ namespace Jallatia.Mobility.Droid.Dialogs
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            _model ??= new LoginResponseViewModel { message = Arguments.GetString("message"), href = Arguments.GetString("href") };
             var view = inflater.Inflate(Resource.Layout.PasswordReset, container, false);
             view.FindViewById<TextView>(Resource.Id.passwordMessage).Text = _model.message;
             view.FindViewById<Button>(Resource.Id.passwordCancel).Click += (s, e) => Dismiss();

@@ -16,16 +16,19 @@ namespace Jallatia.Mobility.Droid.Dialogs
         private Activity _activity;
         private DateTimeOffset _time;
         private TimePickerDialog.IOnTimeSetListener _listener;
-        private readonly int _interval;
-        private readonly string _title;
-        private readonly bool _is12Hour;
+        private int _interval => Arguments.GetInt("interval");
+        private string _title => Arguments.GetString("title");
+        private bool _is12Hour => Arguments.GetBoolean("is12Hour");
+
+        public TimeSelectorDialog() { }
 
         public TimeSelectorDialog(Activity activity, DateTimeOffset time, TimePickerDialog.IOnTimeSetListener listener, int interval, string title, bool is12Hour, bool cancelable)
         {
             reset(activity, time, listener);
-            _interval = interval;
-            _title = title;
-            _is12Hour = is12Hour;
+            Arguments = new Bundle();
+            Arguments.PutInt("interval", interval);
+            Arguments.PutString("title", title);
+            Arguments.PutBoolean("is12Hour", is12Hour);
             Cancelable = cancelable;
         }
 

@@ -348,6 +348,7 @@ namespace Jallatia.Mobility.Droid
             base.OnResume();
             NavigationActivity.instance = null;
             instance = this;
+            Intent.PutExtra("noDialog", false);
         }
 
         protected override void OnPause()
@@ -387,6 +388,7 @@ namespace Jallatia.Mobility.Droid
 
         private void navigate(bool staffAug, string username)
         {
+            _progress.Dismiss();
             //Login to the Azure Hub with push tags
             App.PushTags = username + ",Android,FE";
             registerAzure();

@@ -218,7 +218,7 @@ namespace Jallatia.Mobility.Droid
                     btnSubmit.Enabled = true;
                     break;
             }
-            progress.Hide();
+            progress.Dismiss();
         }
 
         public void showCallBack(CallbackViewModel model)
@@ -256,6 +256,12 @@ namespace Jallatia.Mobility.Droid
             DateTimeOffset dt = DateTimeOffset.Now;
             _model.apptEndTime = new DateTimeOffset(dt.Year, dt.Month, dt.Day, hourOfDay, minute * 5, 0, 0, dt.Offset);
             _EndTime.Text = _model.apptEndTime.ToLocalTime().toTimeDisplay();
+        }
+
+        protected override void OnResume()
+        {
+            base.OnResume();
+            Intent.PutExtra("noDialog", false);
         }
 
         protected override void OnPause()

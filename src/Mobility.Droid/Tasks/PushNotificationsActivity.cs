@@ -97,9 +97,11 @@ namespace Jallatia.Mobility.Droid
             //  so focus not regained...we just set the spinner here instead
             _spinnerLinearLayout.BringToFront();
             _loadingSpinner.Visibility = ViewStates.Visible;
+            var shownNotifications = _notifications;
             _notifications = await _pushNotificationService.getPushNotificationsFromApi(_requestId);
             if (_notifications == null)
             {
+                _notifications = shownNotifications;
                 Toast errorToast = Toast.MakeText(this, "An error occurred communicating with the server. Please try again.", ToastLength.Long);
                 errorToast.Show();
             }

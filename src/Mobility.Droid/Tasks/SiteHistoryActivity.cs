@@ -65,6 +65,7 @@ namespace Jallatia.Mobility.Droid
             {
                 Toast error = Toast.MakeText(this, results == null ? "There was a problem communicating with the server." : results.First().ErrorMessage, ToastLength.Long);
                 error.Show();
+                results = null;
             }
 
             _model = results ?? new List<ServiceRequestViewModel>();

@@ -401,7 +401,7 @@ namespace Jallatia.Mobility.Droid
 
         private void loadInstallGuide(object sender, EventArgs eventArgs)
         {
-            var url = $"https://portal.example/do_download_sr_pdf.php?sr={_requestId}&name={_model.pdfFileName}";
+            var url = $"https://portal.example/do_download_sr_pdf.php?sr={_requestId}&name={System.Net.WebUtility.UrlEncode(_model.pdfFileName)}";
             var intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(url));
             intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
             this.StartActivity(intent);

@@ -17,6 +17,9 @@ namespace AndroidStub
         /// <summary>The picture file the camera or the gallery hands back; null when none.</summary>
         public static string PictureFile;
 
+        /// <summary>The permissions the user refuses when the app asks (precise location refused: only approximate granted).</summary>
+        public static readonly System.Collections.Generic.HashSet<string> Refused = new System.Collections.Generic.HashSet<string>();
+
         /// <summary>Google Play services installed and working.</summary>
         public static bool PlayServices = true;
 

@@ -214,10 +214,10 @@ namespace AndroidStub
         static IEnumerable<IMenuItem> Items(IMenu menu) =>
             menu == null ? Enumerable.Empty<IMenuItem>() : Enumerable.Range(0, menu.Size()).Select(menu.GetItem).SelectMany(i => Items(i.SubMenu).Prepend(i));
 
-        // The user allows what the manifest declares; Android refuses the rest.
+        // The user allows what the manifest declares, except what DeviceState.Refused holds; Android refuses the rest.
         internal static void RequestPermissions(Activity activity, string[] permissions, int requestCode)
         {
-            Granted.UnionWith(permissions.Where(Declared.Contains));
+            Granted.UnionWith(permissions.Where(Declared.Contains).Except(DeviceState.Refused));
             File.WriteAllLines(GrantedFile, Granted);
             var results = permissions.Select(p => Granted.Contains(p) ? Permission.Granted : Permission.Denied).ToArray();
             Post(() => activity.OnRequestPermissionsResult(requestCode, permissions, results));

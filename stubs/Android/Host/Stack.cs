@@ -41,7 +41,9 @@ namespace AndroidStub
             activity.Intent = intent;
             Activities.Add(activity);
             activity.OnCreate(null);
-            if (!activity.Finishing) Resume(activity);
+            if (activity.Finishing) return;
+            activity.OnPostCreate(null);
+            Resume(activity);
         }
 
         // After OnResume the window is shown: the options menu is made once, and the window gets the focus.

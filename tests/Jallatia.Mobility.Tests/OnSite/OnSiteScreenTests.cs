@@ -132,6 +132,18 @@ namespace Jallatia.Mobility.Tests.OnSite
         }
 
         [Fact]
+        public void Eta_AfterLeavingTheScreenAndComingBack_StillAsksForACallbackNumber()
+        {
+            using var esp = Open("etaButton");
+            Phone.Item("left_drawer", 3);
+            Phone.Back();
+
+            Phone.Click("swtNotGoing");
+
+            Assert.Equal("Please specify callback number.", Text("callbackWWLabel"));
+        }
+
+        [Fact]
         public void Eta_OnMyWay_WithoutALocation_SaysSoAndSendsNothing()
         {
             using var esp = Open("etaButton");

@@ -64,6 +64,19 @@ namespace Jallatia.Mobility.Tests.Screens
         }
 
         [Fact]
+        public void Location_OnlyApproximateAllowed_AsksNoGpsUpdates()
+        {
+            using var esp = Start(Seed(), logIn: false);
+            DeviceState.Refused.Add(Android.Manifest.Permission.AccessFineLocation);
+
+            LogIn();
+            Phone.MoveTo(33.75, -84.39);
+
+            Assert.IsType<ServiceRequestsActivity>(Phone.Top);
+            Assert.Equal((0.0, 0.0), (App.Latitude, App.longitude));
+        }
+
+        [Fact]
         public void MyServiceRequests_ListTheUsersOpenOnesAndARowOpensItsDetails()
         {
             using var esp = Start(new

@@ -56,6 +56,7 @@ namespace Jallatia.Mobility.Tests.Screens
             LogIn();
             Assert.IsType<ServiceRequestsActivity>(Phone.Top);
             Assert.IsType<NavigationActivity>(Phone.Activities[^2]);
+            Assert.Empty(Phone.Dialogs);
 
             Phone.Start(typeof(App).Assembly);
             Assert.Equal(("jsmith", ""), (Text("etUsername"), Text("etPassword")));

@@ -18,6 +18,7 @@ namespace Jallatia.Mobility.Tests.Screens
             if (Directory.Exists(prefs)) Directory.Delete(prefs, true);
             File.Delete(Path.Combine(Phone.DataDir, "permissions"));
             (DeviceState.FingerprintHardware, DeviceState.FingerprintEnrolled) = (false, false);
+            DeviceState.Refused.Clear();
             (DeviceState.Latitude, DeviceState.Longitude, App.Latitude, App.longitude) = (null, null, 0, 0);
             Phone.Start(typeof(App).Assembly);
             if (logIn) LogIn();

@@ -66,6 +66,20 @@ namespace Jallatia.Mobility.Tests.SrDetails
         }
 
         [Fact]
+        public void ServerFailing_TheListLastReceivedStaysForTheTabs()
+        {
+            using var esp = StartWith(Sent);
+            OpenFromMenu();
+
+            esp.Server.Stop();
+            OpenFromMenu();
+            Assert.Equal("An error occurred communicating with the server. Please try again.", Phone.Toasts.Last());
+            Phone.Click("All");
+
+            Assert.Equal(new[] { "SR501 is yours.", "Send your time. (SR501)", "Window moved. (SR502)" }, Messages());
+        }
+
+        [Fact]
         public void None_SaysSo()
         {
             using var esp = StartWith(new object[0]);

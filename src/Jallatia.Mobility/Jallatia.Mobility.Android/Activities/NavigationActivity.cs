@@ -190,10 +190,10 @@ namespace Jallatia.Mobility.Droid
             
         }
 
-        public override void OnPostCreate(Bundle savedInstanceState, PersistableBundle persistentState)
+        protected override void OnPostCreate(Bundle savedInstanceState)
         {
             _actionBarDrawerToggle.SyncState();
-            base.OnPostCreate(savedInstanceState, persistentState);
+            base.OnPostCreate(savedInstanceState);
         }
 
         //hook to use side menu as back button instead of sliding menu
@@ -268,7 +268,7 @@ namespace Jallatia.Mobility.Droid
             base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
             if (100 == requestCode)
             {
-                if (grantResults.Length > 0 && grantResults[0] == Permission.Granted)
+                if (CheckSelfPermission(Android.Manifest.Permission.AccessFineLocation) == Permission.Granted)
                 {
                     string provider = LocationManager.GpsProvider;
 

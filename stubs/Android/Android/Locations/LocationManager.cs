@@ -37,8 +37,11 @@ namespace Android.Locations
         public virtual string GetBestProvider(Criteria criteria, bool enabledOnly) => GpsProvider;
         public virtual Location GetLastKnownLocation(string provider) => Last;
 
+        // As on Android, GPS updates need the precise location permission.
         public virtual void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener)
         {
+            if (provider == GpsProvider && !Phone.Granted.Contains(Android.Manifest.Permission.AccessFineLocation))
+                throw new System.Security.SecurityException("\"gps\" location provider requires ACCESS_FINE_LOCATION permission.");
             if (!Listeners.Contains(listener)) Listeners.Add(listener);
         }
 

@@ -30,6 +30,7 @@ namespace AndroidX.Fragment.App
         public FragmentActivity Activity { get; internal set; }
         public string Tag { get; internal set; }
         public View View { get; internal set; }
+        public Bundle Arguments { get; set; }
 
         public virtual void OnCreate(Bundle savedInstanceState) { }
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
