@@ -200,12 +200,17 @@ namespace Jallatia.Mobility.Droid {
         }
 
         /// <summary>
-        /// Flags that the activity was paused, so the next manual login result
-        /// shows a message instead of the callback dialog.
+        /// Flags that the activity is paused, so a manual login result that comes in
+        /// meanwhile shows a message instead of the callback dialog.
         /// </summary>
         protected override void OnPause() {
       base.OnPause();
       Intent.PutExtra("noDialog", true);
+    }
+
+        protected override void OnResume() {
+      base.OnResume();
+      Intent.PutExtra("noDialog", false);
     }
 
   }

@@ -196,6 +196,8 @@ namespace Jallatia.Mobility.Tests.OnSite
         public void CheckIn_ManualScenario_AsksForACallbackToLogInByPhone()
         {
             using var esp = Open("loginButton", Near, scenario: 1);
+            Phone.Item("left_drawer", 3);
+            Phone.Back();
 
             Phone.Click("btnSubmit");
             Assert.StartsWith("This service request requires login over the phone.", Text("callbackWWLabel"));
