@@ -110,6 +110,7 @@ namespace Jallatia.Mobility.Droid
                                 intent.AddFlags(ActivityFlags.ClearTop);
                                 StartActivity(intent);
                             })
+                            .SetCancelable(false)
                             .Create().Show();
 
                         return;
@@ -169,6 +170,7 @@ namespace Jallatia.Mobility.Droid
                             intent.AddFlags(ActivityFlags.ClearTop);
                             StartActivity(intent);
                         })
+                        .SetCancelable(false)
                         .Create().Show();
 
 

@@ -8,6 +8,7 @@ using Android.Widget;
 using Android.Views.InputMethods;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Jallatia.Mobility.ViewModels;
 using Jallatia.Mobility.Interfaces;
 using Jallatia.Mobility.Services;
@@ -139,7 +140,7 @@ namespace Jallatia.Mobility.Droid {
                     LinearLayout dateLinearLayout       = new LinearLayout(this);
                     dateLinearLayout.Orientation        = Orientation.Vertical;
                     dateLinearLayout.LayoutParameters   = tableParams;
-                    dateLinearLayout.Background         = tableCellBackground;
+                    dateLinearLayout.Background         = tableCellBackground.GetConstantState().NewDrawable();
 
                     // date substrings
                     for (int i = 0; i < dateSubstrings.Count; i++) {
@@ -158,7 +159,7 @@ namespace Jallatia.Mobility.Droid {
                     timeTextView.Text           = timeString;
                     timeTextView.SetPadding(padding, padding, padding, padding);
                     timeTextView.SetTextSize(ComplexUnitType.Sp, 14);
-                    timeTextView.Background     = tableCellBackground;
+                    timeTextView.Background     = tableCellBackground.GetConstantState().NewDrawable();
                     timeTextView.Gravity        = GravityFlags.CenterVertical;
                     timeTextView.LayoutParameters = tableParams2;
 
@@ -199,7 +200,7 @@ namespace Jallatia.Mobility.Droid {
                 _viewModel.dtToScheduleEnd = _viewModel.hardEta;
             } else {
                 // dtToScheduleStart is either (a) what the FE enters if they say yes and the date and time isnt fixed or (b) what FE enters if they say no
-                _viewModel.dtToScheduleStart = DateTimeOffset.Parse(getEnteredDtWithDiff());
+                _viewModel.dtToScheduleStart = DateTimeOffset.ParseExact(getEnteredDtWithDiff(), "MM/dd/yyyy hh:mm ttzzz", CultureInfo.CurrentCulture);
                 if (_hardTime == null) {
                     _viewModel.dtToScheduleEnd = _viewModel.dtToScheduleStart.Value.AddHours(2); // if time is set - its not resizeable, if it isnt set it is two hours
                 } else {
@@ -389,7 +390,7 @@ namespace Jallatia.Mobility.Droid {
         private DateTime getDefaultDateTime(EditText editText) {
             DateTime defaultDateTime; 
             if (!string.IsNullOrEmpty(editText.Text)) {
-                defaultDateTime         = DateTime.SpecifyKind(DateTime.Parse(editText.Text.Replace(" " + _viewModel.timeZoneAbbr, "")), DateTimeKind.Local);
+                defaultDateTime         = DateTime.SpecifyKind(DateTime.ParseExact(editText.Text.Replace(" " + _viewModel.timeZoneAbbr, ""), new[] { "MM/dd/yyyy", "hh:mm tt" }, CultureInfo.CurrentCulture, DateTimeStyles.None), DateTimeKind.Local);
             } else {
                 // round up to the nearest 15 min (up to 'now')
                 DateTimeOffset nowTimezone  = DateTimeOffset.UtcNow.AddTicks(_viewModel.timeZoneTicks);

@@ -10,6 +10,9 @@ namespace AndroidStub
         public static double? Latitude;
         public static double? Longitude;
 
+        /// <summary>Location providers (GPS, network) switched on in the phone's settings.</summary>
+        public static bool LocationOn = true;
+
         /// <summary>Fingerprint hardware present and a finger enrolled.</summary>
         public static bool FingerprintHardware;
         public static bool FingerprintEnrolled;

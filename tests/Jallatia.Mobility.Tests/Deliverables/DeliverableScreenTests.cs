@@ -125,6 +125,26 @@ namespace Jallatia.Mobility.Tests.Deliverables
         }
 
         [Fact]
+        public void Camera_WithLocationSwitchedOffThePhotoIsAddedWithoutAPlace()
+        {
+            using var esp = Start(Seed());
+            Phone.MoveTo(33.75, -84.25);
+            Open(1);
+            DeviceState.LocationOn = false;
+            try
+            {
+                AddPhoto("Take a new photo", Picture());
+            }
+            finally
+            {
+                DeviceState.LocationOn = true;
+            }
+
+            var photo = Assert.Single(Esp.Get<DeliverablesService>().LoadDeliverableByID(11, 501).photoSubmissions.Last().Photos);
+            Assert.Equal((0d, 0d), (photo.Latitude, photo.Longitude));
+        }
+
+        [Fact]
         public void Submit_ChecksTheNoteThePhotosTheCountAndTheWindow()
         {
             using var esp = Start(Seed(new { MOBILITY_UPLOAD_HOURS_BEFORE_START = "72" }, new { id = 501, userId = 1, statusId = 3, apptStart = "+2d 09:00", ctnId = "CTN-1" }));

@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Android.App;
 using AndroidStub;
 using Jallatia.Mobility.Droid;
+using Jallatia.Mobility.ViewModels;
+using Newtonsoft.Json;
 using Xunit;
 using static Jallatia.Mobility.Tests.Screens.OnPhone;
 
@@ -136,6 +139,33 @@ namespace Jallatia.Mobility.Tests.Scheduling
 
             Assert.Equal("Site Requirements", Phone.Top.ActionBar.Title);
             Assert.Equal(new[] { "Ladder", "Badge" }, Phone.Views().OfType<Android.Widget.CheckBox>().Select(b => b.Text));
+        }
+
+        [Fact]
+        public void PickDate_OnADayFirstPhoneTheEnteredDateIsReadBackAsWritten()
+        {
+            using var esp = Search();
+            Phone.Item("MobileSchedulingListView", 0);
+            Phone.Click("btn_ms_submit");
+            Phone.Click("no");
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                Pick("date", "2030-05-06");
+                Phone.Click("date");
+                Assert.Equal("2030-05-06", Text("EditText#1"));
+                Phone.Click("OK");
+                Pick("time", "09:00");
+                Phone.Click("buttonText");
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            var model = JsonConvert.DeserializeObject<MobileSchedulingViewModel>(Phone.Top.Intent.GetStringExtra("model"));
+            Assert.Equal(new DateTimeOffset(2030, 5, 6, 9, 0, 0, TimeSpan.Zero), model.dtToScheduleStart);
         }
 
         [Fact]

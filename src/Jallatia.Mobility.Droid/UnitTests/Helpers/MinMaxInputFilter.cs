@@ -19,7 +19,7 @@ namespace Jallatia.Mobility.Helpers
         {
             try
             {
-                string input = dest.ToString().Insert(dstart, source.ToString());
+                string input = dest.ToString().Remove(dstart, dend - dstart).Insert(dstart, source.ToString());
                 var newVal = int.Parse(input);
                 if (IsInRange(_min, _max, newVal))
                     return null;

@@ -303,7 +303,7 @@ namespace Jallatia.Mobility.Droid
             var locationManager = GetSystemService(Context.LocationService) as LocationManager;
             var criteria = new Criteria { Accuracy = Accuracy.Coarse, PowerRequirement = Power.Medium };
             string provider = locationManager.GetBestProvider(criteria, true);
-            var location = locationManager.GetLastKnownLocation(provider);
+            var location = provider == null ? null : locationManager.GetLastKnownLocation(provider);
 
             if (location != null)
             {
@@ -444,6 +444,7 @@ namespace Jallatia.Mobility.Droid
             options.InJustDecodeBounds = false;
             options.InSampleSize = sample;
             var bitmap = await BitmapFactory.DecodeFileDescriptorAsync(fileDescriptor.FileDescriptor, null, options);
+            fileDescriptor.Close();
 
             using (var fileStream = OpenFileOutput(_newPhoto.Name, FileCreationMode.Private))
             {
@@ -692,6 +693,7 @@ namespace Jallatia.Mobility.Droid
                 var text = Toast.MakeText(this, _model.errorMsg, ToastLength.Long);
                 text.Show();
                 _btnSubmit.Enabled = true;
+                _btnAddPhoto.Enabled = true;
             }
             else
             {
@@ -818,7 +820,7 @@ namespace Jallatia.Mobility.Droid
             switch (requestCode)
             {
                 case 1:
-                    if (grantResults[0] == Permission.Granted && grantResults[1] == Permission.Granted)
+                    if (grantResults.Length > 1 && grantResults[0] == Permission.Granted && grantResults[1] == Permission.Granted)
                     {
                         OnCaptureNewPhoto();
                     }
@@ -829,7 +831,7 @@ namespace Jallatia.Mobility.Droid
                     break;
 
                 case 2:
-                    if (grantResults[0] == Permission.Granted)
+                    if (grantResults.Length > 0 && grantResults[0] == Permission.Granted)
                     {
                         OnSelectExistingPhoto();
                     }

@@ -34,8 +34,8 @@ namespace Android.Locations
         internal static Location Last => DeviceState.Latitude is double lat && DeviceState.Longitude is double lon ? new Location { Latitude = lat, Longitude = lon } : null;
 
         public virtual bool IsProviderEnabled(string provider) => true;
-        public virtual string GetBestProvider(Criteria criteria, bool enabledOnly) => GpsProvider;
-        public virtual Location GetLastKnownLocation(string provider) => Last;
+        public virtual string GetBestProvider(Criteria criteria, bool enabledOnly) => enabledOnly && !DeviceState.LocationOn ? null : GpsProvider;
+        public virtual Location GetLastKnownLocation(string provider) => provider == null ? throw new System.ArgumentException("invalid provider: null") : Last;
 
         // As on Android, GPS updates need the precise location permission.
         public virtual void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener)

@@ -14,5 +14,7 @@ namespace Android.Content.Res
         internal AssetFileDescriptor(Java.IO.FileDescriptor fd) { FileDescriptor = fd; }
 
         public Java.IO.FileDescriptor FileDescriptor { get; }
+
+        public virtual void Close() { }
     }
 }

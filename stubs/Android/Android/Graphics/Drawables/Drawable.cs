@@ -7,6 +7,17 @@ namespace Android.Graphics.Drawables
 
         public void SetAlpha(int alpha) => Alpha = alpha;
         public virtual void SetTint(int tintColor) { }
+        public virtual ConstantState GetConstantState() => new ConstantState(this);
+
+        /// <summary>NewDrawable gives another drawable of the same kind and values.</summary>
+        public class ConstantState : Java.Lang.Object
+        {
+            readonly Drawable drawable;
+
+            internal ConstantState(Drawable drawable) { this.drawable = drawable; }
+
+            public virtual Drawable NewDrawable() => (Drawable)drawable.MemberwiseClone();
+        }
     }
 
     public class GradientDrawable : Drawable
