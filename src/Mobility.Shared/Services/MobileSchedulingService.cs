@@ -287,7 +287,7 @@ namespace Jallatia.Mobility.Services
 
         public string enteredDateTimeError(string dateTime, MobileSchedulingViewModel viewModel)
         {
-            if (!DateTimeOffset.TryParse(dateTime, out DateTimeOffset dateTimeOut))
+            if (!DateTimeOffset.TryParseExact(dateTime, "MM/dd/yyyy hh:mm ttzzz", CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTimeOffset dateTimeOut))
             {
                 Crashes.TrackError(new Exception("Error parsing entered " + dateTime));
                 return "An error occurred while parsing the entered date and time";

@@ -169,6 +169,27 @@ namespace Jallatia.Mobility.Tests.Scheduling
         }
 
         [Fact]
+        public void Yes_OnADayFirstPhoneADateInTheWindowIsTaken()
+        {
+            using var esp = Search();
+            Phone.Item("MobileSchedulingListView", 0);
+            Phone.Click("btn_ms_submit");
+            Phone.Click("yes");
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                When(DateTime.UtcNow.AddDays(2) is var day && day.Day == day.Month ? 3 : 2, "09:00");
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            Assert.IsType<SchedulingRemindersActivity>(Phone.Top);
+        }
+
+        [Fact]
         public void Requirements_YesOnlyWhenAllAreCheckedAndTheAnswersGoToTheServer()
         {
             using var esp = Search();
