@@ -141,17 +141,24 @@ namespace Jallatia.Mobility.Tests.Scheduling
             Assert.Equal(new[] { "Ladder", "Badge" }, Phone.Views().OfType<Android.Widget.CheckBox>().Select(b => b.Text));
         }
 
+        // On a day-first phone (en-GB) the dates screen reads its fields as it writes them: the check against the
+        // windows ("yes"), the picker's default and the date to schedule ("no").
         [Fact]
-        public void PickDate_OnADayFirstPhoneTheEnteredDateIsReadBackAsWritten()
+        public void Dates_OnADayFirstPhoneAreReadBackAsWritten()
         {
             using var esp = Search();
             Phone.Item("MobileSchedulingListView", 0);
             Phone.Click("btn_ms_submit");
-            Phone.Click("no");
             var culture = CultureInfo.CurrentCulture;
             CultureInfo.CurrentCulture = new CultureInfo("en-GB");
             try
             {
+                Phone.Click("yes");
+                When(DateTime.UtcNow.AddDays(2) is var day && day.Day == day.Month ? 3 : 2, "09:00");
+                Assert.IsType<SchedulingRemindersActivity>(Phone.Top);
+                Phone.Back();
+
+                Phone.Click("no");
                 Pick("date", "2030-05-06");
                 Phone.Click("date");
                 Assert.Equal("2030-05-06", Text("EditText#1"));
@@ -166,27 +173,6 @@ namespace Jallatia.Mobility.Tests.Scheduling
 
             var model = JsonConvert.DeserializeObject<MobileSchedulingViewModel>(Phone.Top.Intent.GetStringExtra("model"));
             Assert.Equal(new DateTimeOffset(2030, 5, 6, 9, 0, 0, TimeSpan.Zero), model.dtToScheduleStart);
-        }
-
-        [Fact]
-        public void Yes_OnADayFirstPhoneADateInTheWindowIsTaken()
-        {
-            using var esp = Search();
-            Phone.Item("MobileSchedulingListView", 0);
-            Phone.Click("btn_ms_submit");
-            Phone.Click("yes");
-            var culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("en-GB");
-            try
-            {
-                When(DateTime.UtcNow.AddDays(2) is var day && day.Day == day.Month ? 3 : 2, "09:00");
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
-
-            Assert.IsType<SchedulingRemindersActivity>(Phone.Top);
         }
 
         [Fact]
