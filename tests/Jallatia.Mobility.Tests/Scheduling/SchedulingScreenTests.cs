@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Android.App;
 using AndroidStub;
@@ -149,27 +148,19 @@ namespace Jallatia.Mobility.Tests.Scheduling
             using var esp = Search();
             Phone.Item("MobileSchedulingListView", 0);
             Phone.Click("btn_ms_submit");
-            var culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("en-GB");
-            try
-            {
-                Phone.Click("yes");
-                When(DateTime.UtcNow.AddDays(2) is var day && day.Day == day.Month ? 3 : 2, "09:00");
-                Assert.IsType<SchedulingRemindersActivity>(Phone.Top);
-                Phone.Back();
+            using var phone = new PhoneCulture("en-GB");
+            Phone.Click("yes");
+            When(DateTime.UtcNow.AddDays(2) is var day && day.Day == day.Month ? 3 : 2, "09:00");
+            Assert.IsType<SchedulingRemindersActivity>(Phone.Top);
+            Phone.Back();
 
-                Phone.Click("no");
-                Pick("date", "2030-05-06");
-                Phone.Click("date");
-                Assert.Equal("2030-05-06", Text("EditText#1"));
-                Phone.Click("OK");
-                Pick("time", "09:00");
-                Phone.Click("buttonText");
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
+            Phone.Click("no");
+            Pick("date", "2030-05-06");
+            Phone.Click("date");
+            Assert.Equal("2030-05-06", Text("EditText#1"));
+            Phone.Click("OK");
+            Pick("time", "09:00");
+            Phone.Click("buttonText");
 
             var model = JsonConvert.DeserializeObject<MobileSchedulingViewModel>(Phone.Top.Intent.GetStringExtra("model"));
             Assert.Equal(new DateTimeOffset(2030, 5, 6, 9, 0, 0, TimeSpan.Zero), model.dtToScheduleStart);

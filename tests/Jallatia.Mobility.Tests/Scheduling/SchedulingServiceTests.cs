@@ -52,25 +52,17 @@ namespace Jallatia.Mobility.Tests.Scheduling
         [InlineData("de-DE")]
         public void DateRanges_GroupTheAccessDaysByHoursAndTrimTheFirstAndLastDay(string culture)
         {
-            var phone = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo(culture);
-            try
+            using var phone = new PhoneCulture(culture);
+            Assert.Equal(new[]
             {
-                Assert.Equal(new[]
-                {
-                    $"{Day(0)}: 10:00 AM-05:00 PM UTC",
-                    $"{Day(1)}-{Day(4)}, {Day(7)}-{Day(8)}: 08:00 AM-05:00 PM UTC",
-                    $"{Day(9)}: 08:00 AM-12:00 PM UTC",
-                }, Ranges(Job()));
+                $"{Day(0)}: 10:00 AM-05:00 PM UTC",
+                $"{Day(1)}-{Day(4)}, {Day(7)}-{Day(8)}: 08:00 AM-05:00 PM UTC",
+                $"{Day(9)}: 08:00 AM-12:00 PM UTC",
+            }, Ranges(Job()));
 
-                var hard = Job();
-                hard.hardDate = new DateTimeOffset(Monday.AddDays(2));
-                Assert.Equal(new[] { $"{Day(2)}: 08:00 AM-05:00 PM UTC" }, Ranges(hard));
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = phone;
-            }
+            var hard = Job();
+            hard.hardDate = new DateTimeOffset(Monday.AddDays(2));
+            Assert.Equal(new[] { $"{Day(2)}: 08:00 AM-05:00 PM UTC" }, Ranges(hard));
         }
 
         [Fact]
@@ -137,18 +129,10 @@ namespace Jallatia.Mobility.Tests.Scheduling
                 srs = new object[] { new { id = 601, statusId = 1, ctnId = "C-1" } },
             });
             await LogIn();
-            var phone = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            try
-            {
-                var job = (await Esp.Get<MobileSchedulingService>().GetServiceRequest(25, 33.75, -84.39)).Single();
+            using var phone = new PhoneCulture("de-DE");
+            var job = (await Esp.Get<MobileSchedulingService>().GetServiceRequest(25, 33.75, -84.39)).Single();
 
-                Assert.Equal((601, new DateTimeOffset(2030, 8, 20, 10, 0, 0, TimeSpan.Zero)), (job.SRID, job.hardEta));
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = phone;
-            }
+            Assert.Equal((601, new DateTimeOffset(2030, 8, 20, 10, 0, 0, TimeSpan.Zero)), (job.SRID, job.hardEta));
         }
     }
 }

@@ -37,7 +37,6 @@ namespace Android.App
         protected internal virtual void OnSaveInstanceState(Bundle outState) { }
         protected internal virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
         protected internal virtual void OnPostCreate(Bundle savedInstanceState) { }
-        public virtual void OnPostCreate(Bundle savedInstanceState, PersistableBundle persistentState) { }
         public virtual bool OnCreateOptionsMenu(IMenu menu) => true;
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { }

@@ -20,7 +20,6 @@ namespace Android.OS
 
     public sealed class Bundle : BaseBundle, IParcelable { }
 
-    public sealed class PersistableBundle : BaseBundle, IParcelable { }
 
     public interface IParcelable : Android.Runtime.IJavaObject { }
 
