@@ -179,7 +179,7 @@ namespace Jallatia.Mobility.Data.Repositories
                                 }
                                 db.Execute(string.Format("DELETE FROM ServiceRequest WHERE SRID IN ({0}) " +
                                         "AND SRID NOT IN (SELECT ChildSr FROM RelatedSr) AND srListType = {1}",
-                                        string.Join(",", toDelete), 4
+                                        string.Join(",", toDelete), (int)SRListType.SiteHistory
                                     ));
                             }
                         }
