@@ -75,8 +75,7 @@ namespace Jallatia.Mobility.Data.Repositories
 
 		public int UpdateDeliverableId(DeliverableDataModel item)
 		{
-			var localId = UpdateInsertDBBySRIDAndTaskId(item);
-			return localId;
+			return UpdateInsertDBBySRIDAndTaskId(item);
 		}
 
 		/// <summary>
@@ -86,13 +85,13 @@ namespace Jallatia.Mobility.Data.Repositories
 		{
 			if (item.Id != 0)
 			{
-				int rowcount = UpdateInsertByDBId(item);
+				UpdateInsertByDBId(item);
 			}
 			else
 			{
 				if (item.DeliverableId == 0)
 				{
-					int rowcount = UpdateInsertDBBySRIDAndTaskId(item);
+					UpdateInsertDBBySRIDAndTaskId(item);
 					return;
 				}
 
@@ -267,7 +266,7 @@ namespace Jallatia.Mobility.Data.Repositories
 
 		public DeliverableDataModel translateViewModelToDataModel(DeliverableViewModel d)
 		{
-			var m = new DeliverableDataModel()
+			return new DeliverableDataModel()
 			{
 				SRID = d.SRID,
 				DeliverableId = d.deliverableId,
@@ -282,13 +281,11 @@ namespace Jallatia.Mobility.Data.Repositories
 				Name = d.Name,
 				jsonData = Newtonsoft.Json.JsonConvert.SerializeObject(d, Newtonsoft.Json.Formatting.Indented)
 			};
-
-			return m;
 		}
 
 		public DeliverableViewModel translateDataModelToViewModel(DeliverableDataModel d)
 		{
-			var m = new DeliverableViewModel()
+			return new DeliverableViewModel()
 			{
 				SRID = d.SRID,
 				deliverableId = d.DeliverableId,
@@ -301,8 +298,6 @@ namespace Jallatia.Mobility.Data.Repositories
 				DBID = d.Id,
 				Name = d.Name
 			};
-
-			return m;
 		}
 
 		#endregion

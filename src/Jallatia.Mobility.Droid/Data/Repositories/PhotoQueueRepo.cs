@@ -31,7 +31,7 @@ namespace Jallatia.Mobility.Data.Repositories
         {
             lock (locker)
             {
-                return (List<PhotoQueueDataModel>)db.Table<PhotoQueueDataModel>().Where(p => p.Uploaded == false && p.DeliverableDataModelId == DBID).Select(i => i).ToList();
+                return db.Table<PhotoQueueDataModel>().Where(p => p.Uploaded == false && p.DeliverableDataModelId == DBID).Select(i => i).ToList();
             }
         }
 
@@ -41,8 +41,7 @@ namespace Jallatia.Mobility.Data.Repositories
             {
                 try
                 {
-                    var photo = db.Table<PhotoQueueDataModel>().FirstOrDefault(x => x.Id == Id);
-                    return photo;
+                    return db.Table<PhotoQueueDataModel>().FirstOrDefault(x => x.Id == Id);
                 }
                 catch (Exception e)
                 {
@@ -118,8 +117,7 @@ namespace Jallatia.Mobility.Data.Repositories
                     lock (locker)
                     {
                         db.Insert(model);
-                        var id = db.ExecuteScalar<int>("SELECT last_insert_rowid()");
-                        i.Id = id;
+                        i.Id = db.ExecuteScalar<int>("SELECT last_insert_rowid()");
                     }
                 }
                 models.Add(i);

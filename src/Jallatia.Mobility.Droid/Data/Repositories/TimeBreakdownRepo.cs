@@ -24,8 +24,7 @@ namespace Jallatia.Mobility.Data.Repositories
             lock (locker)
             {
                 var tempResult = Translate(db.Table<TimeBreakdownDataModel>().Where(x => x.SRID == srid).ToList());
-                var lstToOrder = tempResult.OrderBy(o => o.EndTime).ThenBy(o => o.StartTime).ToList();
-                return lstToOrder;
+                return tempResult.OrderBy(o => o.EndTime).ThenBy(o => o.StartTime).ToList();
             }
         }
 
