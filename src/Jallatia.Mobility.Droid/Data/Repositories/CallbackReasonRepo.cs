@@ -24,8 +24,8 @@ namespace Jallatia.Mobility.Data.Repositories
 		{
 			try
 			{
-				List<CallReasonDataModel> allagents = db.Table<CallReasonDataModel>().ToList();
-				foreach (CallReasonDataModel a in allagents)
+				List<CallReasonDataModel> allReasons = db.Table<CallReasonDataModel>().ToList();
+				foreach (CallReasonDataModel a in allReasons)
 				{
 					DeleteById(a.Id);
 				};

@@ -203,15 +203,15 @@ namespace Jallatia.Mobility.Data.Repositories
 		public int AddDeliverableQueue(DeliverableViewModel model)
 		{
 			model.Action = true;
-			int rowcount = 0;
+			int rowId = 0;
 			var m = translateViewModelToDataModel(model);
 			lock (locker)
 			{
 				db.Insert(m);
-				rowcount = db.ExecuteScalar<int>("SELECT last_insert_rowid()");
+				rowId = db.ExecuteScalar<int>("SELECT last_insert_rowid()");
 			}
 
-			return rowcount;
+			return rowId;
 		}
 
 		public List<DeliverableDataModel> LoadQueue()
