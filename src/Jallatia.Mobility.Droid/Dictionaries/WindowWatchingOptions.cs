@@ -5,7 +5,7 @@ namespace Jallatia.Mobility.Dictionaries
 {
     public static class WindowWatchingOptions
     {
-        public static IDictionary<WatchOption, string> DeliverableStateLookup()
+        public static IDictionary<WatchOption, string> WindowWatchingOptionLookup()
         {
             return new Dictionary<WatchOption, string>
             {
@@ -18,7 +18,7 @@ namespace Jallatia.Mobility.Dictionaries
 
         public static WatchOption getEnumValue(string dictionaryValue)
         {
-            var lookup = DeliverableStateLookup();
+            var lookup = WindowWatchingOptionLookup();
             foreach (var entry in lookup)
             {
                 if (entry.Value == dictionaryValue)
