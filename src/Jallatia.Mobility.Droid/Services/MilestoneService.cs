@@ -56,7 +56,7 @@ namespace Jallatia.Mobility.Services
             {
                 String path = "srs/{srId}/milestones".Replace("{srId}", srId.ToString());
                 var response = await _webServices.Get<List<MilestoneResponseViewModel>>(path).ConfigureAwait(false);
-                if (response == null || (int)response.StatusCode != 200)
+                if (response == null || response.StatusCode != HttpStatusCode.OK)
                 {
                     return null;
                 }
@@ -88,12 +88,12 @@ namespace Jallatia.Mobility.Services
                 if (response == null)
                 {
                     return null;
-                } else if ((int)response.StatusCode == 404)
+                } else if (response.StatusCode == HttpStatusCode.NotFound)
                 {
                     deleteMilestoneData(id);
                     throw new MilestoneNotFoundException();
                 }
-                else if ((int)response.StatusCode != 200)
+                else if (response.StatusCode != HttpStatusCode.OK)
                 {
                     return null;
                 }
@@ -111,7 +111,7 @@ namespace Jallatia.Mobility.Services
             {
                 String path = "milestone-types/{id}".Replace("{id}", id.ToString());
                 var response = await _webServices.Get<MilestoneTypeResponseViewModel>(path).ConfigureAwait(false);
-                if (response == null || (int)response.StatusCode != 200)
+                if (response == null || response.StatusCode != HttpStatusCode.OK)
                 {
                     return null;
                 }
@@ -185,7 +185,7 @@ namespace Jallatia.Mobility.Services
         {
             String path = "milestone-type-groups/{id}".Replace("{id}", id.ToString());
             var response = await _webServices.Get<MilestoneTypeGroupResponseViewModel>(path).ConfigureAwait(false);
-            if (response == null || (int)response.StatusCode != 200)
+            if (response == null || response.StatusCode != HttpStatusCode.OK)
             {
                 return;
             }
@@ -223,12 +223,12 @@ namespace Jallatia.Mobility.Services
             if (response == null)
             {
                 return null;
-            } else if ((int)response.StatusCode == 404 && isMilestone)
+            } else if (response.StatusCode == HttpStatusCode.NotFound && isMilestone)
             {
                 deleteMilestoneData(milestoneOrSrId);
                 throw new MilestoneNotFoundException();
             }
-            else if ((int)response.StatusCode != 200)
+            else if (response.StatusCode != HttpStatusCode.OK)
             {
                 return null;
             }
@@ -294,12 +294,12 @@ namespace Jallatia.Mobility.Services
             if (response == null)
             {
                 return null;
-            } else if ((int)response.StatusCode == 404 && isMilestone && response.message.ToLower().Contains("milestone not found"))
+            } else if (response.StatusCode == HttpStatusCode.NotFound && isMilestone && response.message.ToLower().Contains("milestone not found"))
             {
                 deleteMilestoneData(milestoneOrSrId);
                 throw new MilestoneNotFoundException();
             }
-            else if ((int)response.StatusCode != 200)
+            else if (response.StatusCode != HttpStatusCode.OK)
             {
                 return null;
             }
@@ -323,12 +323,12 @@ namespace Jallatia.Mobility.Services
             {
                 return null;
             }
-            else if ((int)response.StatusCode == 404 && !response.message.ToLower().Contains("note"))
+            else if (response.StatusCode == HttpStatusCode.NotFound && !response.message.ToLower().Contains("note"))
             {
                 deleteMilestoneData(milestoneId);
                 throw new MilestoneNotFoundException();
             }
-            else if ((int)response.StatusCode != 200)
+            else if (response.StatusCode != HttpStatusCode.OK)
             {
                 return null;
             }
@@ -495,12 +495,12 @@ namespace Jallatia.Mobility.Services
                 if (response == null)
                 {
                     return null;
-                } else if ((int)response.StatusCode == 404)
+                } else if (response.StatusCode == HttpStatusCode.NotFound)
                 {
                     deleteMilestoneData(milestone.id);
                     throw new MilestoneNotFoundException();
                 }
-                else if ((int)response.StatusCode != 200)
+                else if (response.StatusCode != HttpStatusCode.OK)
                 {
                     return null;
                 }
@@ -581,7 +581,7 @@ namespace Jallatia.Mobility.Services
                     path, customDataToSend, false
                 ).ConfigureAwait(false);
 
-                if (response == null || (int)response.StatusCode != 200)
+                if (response == null || response.StatusCode != HttpStatusCode.OK)
                 {
                     return null;
                 }
@@ -614,12 +614,12 @@ namespace Jallatia.Mobility.Services
             {
                 return null;
             }
-            else if ((int)response.StatusCode == 404)
+            else if (response.StatusCode == HttpStatusCode.NotFound)
             {
                 deleteMilestoneData(milestoneId);
                 throw new MilestoneNotFoundException();
             }
-            else if ((int)response.StatusCode != 200)
+            else if (response.StatusCode != HttpStatusCode.OK)
             {
                 return null;
             }
@@ -1272,12 +1272,12 @@ namespace Jallatia.Mobility.Services
                 {
                     return true;
                 }
-                else if ((int)response.StatusCode == 404)
+                else if (response.StatusCode == HttpStatusCode.NotFound)
                 {
                     deleteMilestoneData(id);
                     throw new MilestoneNotFoundException();
                 }
-                else if ((int)response.StatusCode != 200)
+                else if (response.StatusCode != HttpStatusCode.OK)
                 {
                     return true;
                 }
@@ -1329,12 +1329,12 @@ namespace Jallatia.Mobility.Services
             {
                 return false;
             }
-            else if ((int)response.StatusCode == 404 && isMilestone)
+            else if (response.StatusCode == HttpStatusCode.NotFound && isMilestone)
             {
                 deleteMilestoneData(milestoneOrSrId);
                 throw new MilestoneNotFoundException();
             }
-            else if ((int)response.StatusCode == (int)HttpStatusCode.Conflict)
+            else if (response.StatusCode == HttpStatusCode.Conflict)
             {
                 return true;
             }

@@ -33,7 +33,7 @@ namespace Jallatia.Mobility.Services
             List<TimeBreakdownViewModel> examId = new List<TimeBreakdownViewModel>();
             string strUrl = "srs/{SRID}/time-breakdown".Replace("{SRID}", SRID.ToString());
             var response = await _webServices.Get<List<TimeBreakdownRequestItem>>(strUrl).ConfigureAwait(false);
-            if (response == null || response.Value == null || !Common.VerifyHttpStatus((System.Net.HttpStatusCode)response.StatusCode))
+            if (response == null || response.Value == null || !Common.VerifyHttpStatus(response.StatusCode))
             {
                 return null;
             }
