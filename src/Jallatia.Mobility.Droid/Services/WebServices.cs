@@ -147,8 +147,7 @@ namespace Jallatia.Mobility.Services
                 return new ServiceResponse<T>(HttpStatusCode.InternalServerError, e, e.Message);
             }            
 
-            var response = await GetResponse<T>(message).ConfigureAwait(false);
-            return response;
+            return await GetResponse<T>(message).ConfigureAwait(false);
         }
 
 
@@ -171,9 +170,7 @@ namespace Jallatia.Mobility.Services
                 return new ServiceResponse<T>(HttpStatusCode.InternalServerError, e, e.Message);
             }
 
-            var response = await GetResponse<T>(message, validErrorStatus).ConfigureAwait(false);
-            
-            return response;
+            return await GetResponse<T>(message, validErrorStatus).ConfigureAwait(false);
         }
 
         private async Task<IServiceResponse<T>> PutRequest<T>(string location, string json)
@@ -190,8 +187,7 @@ namespace Jallatia.Mobility.Services
                 return new ServiceResponse<T>(HttpStatusCode.InternalServerError, e, e.Message);
             }
 
-            var response = await GetResponse<T>(message).ConfigureAwait(false);
-            return response;
+            return await GetResponse<T>(message).ConfigureAwait(false);
         }
 
 
@@ -209,8 +205,7 @@ namespace Jallatia.Mobility.Services
                 return new ServiceResponse<T>(HttpStatusCode.InternalServerError, e, e.Message);
             }
 
-            var response = await GetResponse<T>(message).ConfigureAwait(false);
-            return response;
+            return await GetResponse<T>(message).ConfigureAwait(false);
         }
 
         public async Task<IServiceResponse<T>> PutPhoto<T>(string location, byte[] photoBytes, string filename)
@@ -229,8 +224,7 @@ namespace Jallatia.Mobility.Services
 
 
 
-            var response = await GetResponse<T>(message).ConfigureAwait(false);
-            return response;
+            return await GetResponse<T>(message).ConfigureAwait(false);
         }
 
 
@@ -297,8 +291,7 @@ namespace Jallatia.Mobility.Services
                 var response = await HttpClientInstance.Client.GetAsync(location).ConfigureAwait(false);
 
                 if (response != null && response.IsSuccessStatusCode && response.StatusCode != System.Net.HttpStatusCode.NoContent) {
-                    byte[] data = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                    return data;
+                    return await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
                 }
             } catch {
                 return null;

@@ -41,21 +41,18 @@ namespace Jallatia.Mobility.Services
 
             if (model.option == WindowWatchingOptions.arrivingAfter)
             {
-                var r = await processArrivingAfter(model).ConfigureAwait(false);
-                return r;
+                return await processArrivingAfter(model).ConfigureAwait(false);
 
             }
 
             if (model.option == WindowWatchingOptions.onTime)
             {
-                var r = await processOnTime(model).ConfigureAwait(false);
-                return r;
+                return await processOnTime(model).ConfigureAwait(false);
             }
 
             if (model.option == WindowWatchingOptions.onMyWay)
             {
-                var r = await processOnMyWay(model).ConfigureAwait(false);
-                return r;
+                return await processOnMyWay(model).ConfigureAwait(false);
             }
             return WindowWatchingResponseOptions.failure;
         }
@@ -73,8 +70,7 @@ namespace Jallatia.Mobility.Services
 
             item.eta = qStr;
 
-            var r2 = await sendETA(item,model.SRID).ConfigureAwait(false);
-            return r2;
+            return await sendETA(item,model.SRID).ConfigureAwait(false);
         }
 
         private async Task<WindowWatchingResponseOptions> processOnTime(WindowWatcherViewModel model)
@@ -94,8 +90,7 @@ namespace Jallatia.Mobility.Services
             var qStr = model.apptEndTime.ToApiQueryString();
 
             var item = new ETAViewModel { eta = qStr };
-            var r2 = await sendETA(item, model.SRID).ConfigureAwait(false);
-            return r2;
+            return await sendETA(item, model.SRID).ConfigureAwait(false);
         }
 
         private async Task<WindowWatchingResponseOptions> processOnMyWay(WindowWatcherViewModel model)
@@ -104,8 +99,7 @@ namespace Jallatia.Mobility.Services
             {
                 return WindowWatchingResponseOptions.NoLocationAvailable;
             }
-            var r2 = await sendETACalc(model).ConfigureAwait(false);
-            return r2;
+            return await sendETACalc(model).ConfigureAwait(false);
         }
         private async Task<WindowWatchingResponseOptions> sendETACalc(WindowWatcherViewModel model)
         {
@@ -163,8 +157,7 @@ namespace Jallatia.Mobility.Services
                 else
                 {
                     //they are on time let's just submit with mytechs eta                    
-                    var r = await sendETA(new ETAViewModel { eta = model.apptEndTime.ToApiQueryString()}, model.SRID).ConfigureAwait(false);
-                    return r;
+                    return await sendETA(new ETAViewModel { eta = model.apptEndTime.ToApiQueryString()}, model.SRID).ConfigureAwait(false);
                 }
             }
             else
