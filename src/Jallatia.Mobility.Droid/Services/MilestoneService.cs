@@ -98,8 +98,7 @@ namespace Jallatia.Mobility.Services
                     return null;
                 }
 
-                var milestone = saveRetrievedMilestone(response.Value, srId);
-                return milestone;
+                return saveRetrievedMilestone(response.Value, srId);
             }
             return getMilestoneFromDatabase(id);
         }
@@ -833,62 +832,52 @@ namespace Jallatia.Mobility.Services
 
         public MilestoneDataModel getMilestoneFromDatabase(int id)
         {
-            var dataModel = _milestoneRepo.getMilestone(id);
-            return dataModel;
+            return _milestoneRepo.getMilestone(id);
         }
 
         public List<MilestoneDataModel> getMilestonesFromDatabase(int srId)
         {
-            var dataModels = _milestoneRepo.getMilestonesForSr(srId);
-            return dataModels;
+            return _milestoneRepo.getMilestonesForSr(srId);
         }
 
         public MilestoneTypeDataModel getMilestoneTypeFromDatabase(int id)
         {
-            var dataModel = _milestoneTypeRepo.getMilestoneType(id);
-            return dataModel;
+            return _milestoneTypeRepo.getMilestoneType(id);
         }
 
         public MilestoneInstallGuideDataModel getInstallGuideFromDatabase(int id)
         {
-            var dataModel = _milestoneInstallGuideRepo.getInstallGuide(id);
-            return dataModel;
+            return _milestoneInstallGuideRepo.getInstallGuide(id);
         }
 
         public MilestoneTypeCustomFieldDataModel getMilestoneTypeCustomFieldFromDatabase(int espId, Boolean isMilestone)
         {
-            var dataModel = _milestoneTypeCustomFieldRepo.getMilestoneTypeCustomField(espId, isMilestone);
-            return dataModel;
+            return _milestoneTypeCustomFieldRepo.getMilestoneTypeCustomField(espId, isMilestone);
         }
 
         public List<MilestoneTypeCustomFieldDataModel> getMilestoneTypeCustomFieldsFromDatabase(int milestoneTypeOrGroupId, Boolean isMilestone)
         {
-            var dataModels = _milestoneTypeCustomFieldRepo.getMilestoneTypeCustomFields(milestoneTypeOrGroupId, isMilestone);
-            return dataModels;
+            return _milestoneTypeCustomFieldRepo.getMilestoneTypeCustomFields(milestoneTypeOrGroupId, isMilestone);
         }
 
         public MilestoneCustomDataDataModel getMilestoneCustomDataFromDatabase(int espId, Boolean isMilestone)
         {
-            var dataModels = _milestoneCustomDataRepo.getMilestoneCustomData(espId, isMilestone);
-            return dataModels;
+            return _milestoneCustomDataRepo.getMilestoneCustomData(espId, isMilestone);
         }
 
         public List<MilestoneCustomDataDataModel> getMilestoneCustomDataForMilestoneFromDatabase(int milestoneOrSrId, Boolean isMilestone)
         {
-            var dataModels = _milestoneCustomDataRepo.getMilestoneCustomDataForMilestoneOrSr(milestoneOrSrId, isMilestone);
-            return dataModels;
+            return _milestoneCustomDataRepo.getMilestoneCustomDataForMilestoneOrSr(milestoneOrSrId, isMilestone);
         }
 
         public MilestoneCustomDataLocalDataModel getMilestoneCustomDataLocalFromDatabase(int id)
         {
-            var dataModels = _milestoneCustomDataLocalRepo.getMilestoneCustomData(id);
-            return dataModels;
+            return _milestoneCustomDataLocalRepo.getMilestoneCustomData(id);
         }
 
         public List<MilestoneCustomDataLocalDataModel> getMilestoneCustomDataLocalForMilestoneFromDatabase(int milestoneOrSrId, Boolean isMilestone)
         {
-            var dataModels = _milestoneCustomDataLocalRepo.getMilestoneCustomDataForMilestoneOrSr(milestoneOrSrId, isMilestone);
-            return dataModels;
+            return _milestoneCustomDataLocalRepo.getMilestoneCustomDataForMilestoneOrSr(milestoneOrSrId, isMilestone);
         }
 
         public List<MilestoneViewModel> getMilestonesForSr(int srId)
@@ -1991,8 +1980,7 @@ namespace Jallatia.Mobility.Services
             if (!returnWithPath) {
                 return fileName;
             }
-            String fileWithPath = Path.Combine(ConfigSettings.PersonalFolder, fileName);
-            return fileWithPath;
+            return Path.Combine(ConfigSettings.PersonalFolder, fileName);
         }
 
         public Boolean installGuideExists(int installGuideId)
@@ -2069,8 +2057,7 @@ namespace Jallatia.Mobility.Services
             {
                 return fileName;
             }
-            String fileWithPath = Path.Combine(ConfigSettings.PersonalFolder, fileName);
-            return fileWithPath;
+            return Path.Combine(ConfigSettings.PersonalFolder, fileName);
         }
 
         public void pdfFileSaved(int customDataLocalId)
