@@ -24,8 +24,7 @@ namespace Jallatia.Mobility.Services
 
         public List<CallbackOptionsModel> getCallbackOptions()
         {
-            List<CallbackOptionsModel> options = callbackRepo.getAll(_settings.callbackDefaultOption);
-            return options;
+            return callbackRepo.getAll(_settings.callbackDefaultOption);
         }
 
         public async Task loadCallBack()

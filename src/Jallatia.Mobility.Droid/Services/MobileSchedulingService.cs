@@ -227,8 +227,7 @@ namespace Jallatia.Mobility.Services
         private string FormatToHours(int Minutes)
         {
             TimeSpan t = TimeSpan.FromMinutes(Minutes);
-            var answer = ((int)t.TotalHours).ToString("00") + t.ToString(@"\:mm");
-            return answer;
+            return ((int)t.TotalHours).ToString("00") + t.ToString(@"\:mm");
 
         }
 
@@ -637,9 +636,8 @@ namespace Jallatia.Mobility.Services
             }
             else if (apiResponseModel.StatusCode == HttpStatusCode.Conflict)
             {
-                var violations1 = new List<string>();
-                apiResponseModel.Value.violations.ForEach(x => violations1.Add(x.description));
-                violations = violations1;
+                violations = new List<string>();
+                apiResponseModel.Value.violations.ForEach(x => violations.Add(x.description));
             }
             else
             {

@@ -31,8 +31,7 @@ namespace Jallatia.Mobility.Services
             List<PushNotificationDataModel> notificationList = new List<PushNotificationDataModel>();
             if (_deviceSettings.IsNetworkConnected == false)
             {
-                notificationList = getPushNotificationsFromDatabase(srId);
-                return notificationList;
+                return getPushNotificationsFromDatabase(srId);
             }
             string strUrl = "mobility/push-notifications?sortBy=sentDatetime-";
             if (srId != null && srId != 0)
