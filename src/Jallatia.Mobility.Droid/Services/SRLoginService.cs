@@ -181,9 +181,9 @@ namespace Jallatia.Mobility.Services
 		public async Task<CheckInViewModel> CheckOut(int SRID)
 		{
 			string url = "srs/{srId}/logoff".Replace("{srId}", SRID.ToString());
-			var cnm = new CheckOutViewModel();
-			cnm.staffAug = true;
-			var result = await _webServices.Put<ServiceRequestResponseViewModel>(url, cnm).ConfigureAwait(false);
+			var checkOutModel = new CheckOutViewModel();
+			checkOutModel.staffAug = true;
+			var result = await _webServices.Put<ServiceRequestResponseViewModel>(url, checkOutModel).ConfigureAwait(false);
 			if (result.StatusCode == HttpStatusCode.OK)
 			{
                 return await CheckInGetSRs();

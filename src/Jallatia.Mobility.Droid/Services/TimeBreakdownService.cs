@@ -30,7 +30,7 @@ namespace Jallatia.Mobility.Services
 
         public async Task<List<TimeBreakdownViewModel>> refreshTimeFromAPI(int SRID)
         {
-            List<TimeBreakdownViewModel> examId = new List<TimeBreakdownViewModel>();
+            List<TimeBreakdownViewModel> timeBreakdowns = new List<TimeBreakdownViewModel>();
             string strUrl = "srs/{SRID}/time-breakdown".Replace("{SRID}", SRID.ToString());
             var response = await _webServices.Get<List<TimeBreakdownRequestItem>>(strUrl).ConfigureAwait(false);
             if (response == null || response.Value == null || !Common.VerifyHttpStatus(response.StatusCode))
@@ -38,8 +38,8 @@ namespace Jallatia.Mobility.Services
                 return null;
             }
             if (response.Value != null)
-                examId = translatetoViewModels(response.Value);
-            return _timeRepo.RefreshDataFromAPI(examId, SRID);
+                timeBreakdowns = translatetoViewModels(response.Value);
+            return _timeRepo.RefreshDataFromAPI(timeBreakdowns, SRID);
         }
 
         public void SaveTimeToDB(TimeBreakdownViewModel model)
