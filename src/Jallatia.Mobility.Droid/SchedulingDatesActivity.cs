@@ -53,7 +53,7 @@ namespace Jallatia.Mobility.Droid {
             _msService = App.Container.Get<MobileSchedulingService>();
             _authService = App.Container.Get<AuthenticationService>();
 
-            refreshLayout.SetColorSchemeResources(2131099737, 2131099736, 2131099735);
+            refreshLayout.SetColorSchemeResources(Resource.Color.refresh_3, Resource.Color.refresh_2, Resource.Color.refresh_1);
             refreshLayout.Enabled = false;
             refreshLayout.Refreshing = false;
 
