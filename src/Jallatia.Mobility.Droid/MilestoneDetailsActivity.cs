@@ -333,9 +333,9 @@ namespace Jallatia.Mobility.Droid
                 }
             }
 
-            if (Helpers.Common.milestoneStatuses.ContainsKey((MilestoneStatus)_milestoneStatusEnum))
+            if (Helpers.Common.milestoneStatuses.ContainsKey(_milestoneStatusEnum))
             {
-                Helpers.IconInfo statusInfo = Helpers.Common.milestoneStatuses[(MilestoneStatus)_milestoneStatusEnum];
+                Helpers.IconInfo statusInfo = Helpers.Common.milestoneStatuses[_milestoneStatusEnum];
                 milestoneStatus.Typeface = Typeface.CreateFromAsset(Assets, statusInfo.fontPath);
                 milestoneStatus.Text = statusInfo.statusText;
                 milestoneStatus.SetTextColor(Color.ParseColor(statusInfo.hexColor));
@@ -386,7 +386,7 @@ namespace Jallatia.Mobility.Droid
                 separator3.Visibility = ViewStates.Gone;
             }
 
-            if (_editStatuses.Contains((MilestoneStatus)_milestoneStatusEnum) && !_sr.closureRequested && _srId == _forSrId && _sr.Status == SRStatus.InProgress)
+            if (_editStatuses.Contains(_milestoneStatusEnum) && !_sr.closureRequested && _srId == _forSrId && _sr.Status == SRStatus.InProgress)
             {
 
                 if (_milestoneStatusEnum == MilestoneStatus.InProgress)
@@ -716,7 +716,7 @@ namespace Jallatia.Mobility.Droid
             tempRadioGroup.Orientation = Orientation.Horizontal;
             tempRadioGroup.AddView(yesButton);
             tempRadioGroup.AddView(noButton);
-            if (!_editStatuses.Contains((MilestoneStatus)_milestoneStatusEnum) || _sr.closureRequested || _srId != _forSrId ||
+            if (!_editStatuses.Contains(_milestoneStatusEnum) || _sr.closureRequested || _srId != _forSrId ||
                 _sr.Status != SRStatus.InProgress)
             {
                 yesButton.Enabled = false;
@@ -734,7 +734,7 @@ namespace Jallatia.Mobility.Droid
             ArrayAdapter<string> adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleSpinnerItem, spinnerItems);
             adapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
             spinner.Adapter = adapter;
-            if (!_editStatuses.Contains((MilestoneStatus)_milestoneStatusEnum) || _sr.closureRequested || _srId != _forSrId ||
+            if (!_editStatuses.Contains(_milestoneStatusEnum) || _sr.closureRequested || _srId != _forSrId ||
                 _sr.Status != SRStatus.InProgress)
             {
                 spinner.Enabled = false;
@@ -763,7 +763,7 @@ namespace Jallatia.Mobility.Droid
                 tempParams.Weight = weight;
                 textBox.LayoutParameters = tempParams;
             }
-            if (!_editStatuses.Contains((MilestoneStatus)_milestoneStatusEnum) || _sr.closureRequested || _srId != _forSrId ||
+            if (!_editStatuses.Contains(_milestoneStatusEnum) || _sr.closureRequested || _srId != _forSrId ||
                 _sr.Status != SRStatus.InProgress)
             {
                 textBox.Enabled = false;
@@ -907,7 +907,7 @@ namespace Jallatia.Mobility.Droid
             _imm.HideSoftInputFromWindow(_linearLayout.WindowToken, 0);
             _linearLayout.RequestFocus();
 
-            if (!_editStatuses.Contains((MilestoneStatus)_milestoneStatusEnum) || _sr.closureRequested || _refreshLayout.Refreshing ||
+            if (!_editStatuses.Contains(_milestoneStatusEnum) || _sr.closureRequested || _refreshLayout.Refreshing ||
                 _srId != _forSrId || _sr.Status != SRStatus.InProgress)
             {
                 return;
@@ -924,7 +924,7 @@ namespace Jallatia.Mobility.Droid
         {
             _linearLayout.RequestFocus();
 
-            if (!_editStatuses.Contains((MilestoneStatus)_milestoneStatusEnum) || _sr.closureRequested || _refreshLayout.Refreshing ||
+            if (!_editStatuses.Contains(_milestoneStatusEnum) || _sr.closureRequested || _refreshLayout.Refreshing ||
                 _srId != _forSrId || _sr.Status != SRStatus.InProgress)
             {
                 return;
@@ -1078,7 +1078,7 @@ namespace Jallatia.Mobility.Droid
         private void promptRemoveImage(object sender, View.LongClickEventArgs e)
         {
             _linearLayout.RequestFocus();
-            if (!_editStatuses.Contains((MilestoneStatus)_milestoneStatusEnum) || _sr.closureRequested || _refreshLayout.Refreshing ||
+            if (!_editStatuses.Contains(_milestoneStatusEnum) || _sr.closureRequested || _refreshLayout.Refreshing ||
                 _srId != _forSrId || _sr.Status != SRStatus.InProgress)
             {
                 return;
@@ -1383,7 +1383,7 @@ namespace Jallatia.Mobility.Droid
             photoParamsFirst.Height = (int)(_samplePhotoHeight * _displayMetrics.Density);
             LinearLayout.LayoutParams photoParamsOther = new LinearLayout.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             photoParamsOther.Height = (int)(_samplePhotoHeight * _displayMetrics.Density);
-            ((LinearLayout.LayoutParams)photoParamsOther).LeftMargin = (int)(_thumbnailPaddingDp * _displayMetrics.Density);
+            photoParamsOther.LeftMargin = (int)(_thumbnailPaddingDp * _displayMetrics.Density);
             for (var i = 0; i < _milestone.samplePhotos.Count; i++)
             {
                 APImilestoneTypeSamplePhoto samplePhoto = _milestone.samplePhotos[i];
@@ -1510,7 +1510,7 @@ namespace Jallatia.Mobility.Droid
 
                 dialog.GetButton(-1).Enabled = false;
                 dialog.GetButton(-2).Enabled = false;
-                ((Android.Widget.Button)dialog.GetButton(-1)).Text = (submit ? submitInProgressText : "Writing Note...");
+                dialog.GetButton(-1).Text = (submit ? submitInProgressText : "Writing Note...");
 
                 //Do API call for adding note
                 bool milestoneNoteSuccess = true;
@@ -1544,7 +1544,7 @@ namespace Jallatia.Mobility.Droid
                 {
                     dialog.GetButton(-1).Enabled = true;
                     dialog.GetButton(-2).Enabled = true;
-                    ((Android.Widget.Button)dialog.GetButton(-1)).Text = (submit ? submitText : _writeNoteText.Text);
+                    dialog.GetButton(-1).Text = (submit ? submitText : _writeNoteText.Text);
                     Toast.MakeText(this, "An error occurred while adding the note", ToastLength.Long).Show();
                     return;
                 }
@@ -1604,7 +1604,7 @@ namespace Jallatia.Mobility.Droid
                     {
                         dialog.GetButton(-1).Enabled = true;
                         dialog.GetButton(-2).Enabled = true;
-                        ((Android.Widget.Button)dialog.GetButton(-1)).Text = (submit ? submitText : _writeNoteText.Text);
+                        dialog.GetButton(-1).Text = (submit ? submitText : _writeNoteText.Text);
                         Toast.MakeText(this, "An error occurred while submitting " + (_milestoneTypeGroupId == 0 ? "the milestone" : "for closure"), ToastLength.Long).Show();
                     }
                 }
@@ -1864,7 +1864,7 @@ namespace Jallatia.Mobility.Droid
 
         public void enableInputs(bool enabled)
         {
-            if (enabled && (!_editStatuses.Contains((MilestoneStatus)_milestoneStatusEnum) || _sr.closureRequested ||
+            if (enabled && (!_editStatuses.Contains(_milestoneStatusEnum) || _sr.closureRequested ||
                 _srId != _forSrId || _sr.Status != SRStatus.InProgress))
             {
                 return;

@@ -94,16 +94,16 @@ namespace Jallatia.Mobility.Droid
         {
             if(enable)
             {
-                yesIcon.Alpha = (float)1;
-                yesText.Alpha = (float)1;
-                nextIcon.Alpha = (float)0.5;
-                nextText.Alpha = (float)0.5;
+                yesIcon.Alpha = 1;
+                yesText.Alpha = 1;
+                nextIcon.Alpha = 0.5f;
+                nextText.Alpha = 0.5f;
             } else
             {
-                yesIcon.Alpha = (float)0.5;
-                yesText.Alpha = (float)0.5;
-                nextIcon.Alpha = (float)1;
-                nextText.Alpha = (float)1;
+                yesIcon.Alpha = 0.5f;
+                yesText.Alpha = 0.5f;
+                nextIcon.Alpha = 1;
+                nextText.Alpha = 1;
             }
             yesIcon.Clickable = yesText.Clickable = enable;
             nextIcon.Clickable = nextText.Clickable = !enable;

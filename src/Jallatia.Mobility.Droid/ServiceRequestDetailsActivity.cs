@@ -150,7 +150,7 @@ namespace Jallatia.Mobility.Droid
 
             historyBtn.Visibility = ViewStates.Gone;
             historyBtn.Enabled = false;
-            ((ImageView)historyBtn).Drawable.SetAlpha(70);
+            historyBtn.Drawable.SetAlpha(70);
         }
 
         void setUpDynamicButtons()
@@ -269,7 +269,7 @@ namespace Jallatia.Mobility.Droid
             var dynButton = _model.dynamicButtons.Find(r => r.id == dynamicButtonId);
             setActionButtonState(button, false);
             ApiCallActionModel actionModel;
-            _apiCalls.TryGetValue(Convert.ToInt32(button.Id), out actionModel);
+            _apiCalls.TryGetValue(button.Id, out actionModel);
             if (await _requestService.DynamicApiCall(actionModel))
             {
                 dynButton.successClicks += 1;
@@ -501,32 +501,32 @@ namespace Jallatia.Mobility.Droid
 
             historyBtn.Visibility = ViewStates.Gone;
             historyBtn.Enabled = false;
-            ((ImageView)historyBtn).Drawable.SetAlpha(70);
+            historyBtn.Drawable.SetAlpha(70);
 
             if (_model.Status == SRStatus.Confirmed)
             {
                 etaBtn.Enabled = true;
                 loginBtn.Enabled = true;
-                ((ImageView)etaBtn).Drawable.SetAlpha(255);
-                ((ImageView)loginBtn).Drawable.SetAlpha(255);
+                etaBtn.Drawable.SetAlpha(255);
+                loginBtn.Drawable.SetAlpha(255);
             }
             else
             {
                 etaBtn.Enabled = false;
                 loginBtn.Enabled = false;
-                ((ImageView)etaBtn).Drawable.SetAlpha(70);
-                ((ImageView)loginBtn).Drawable.SetAlpha(70);
+                etaBtn.Drawable.SetAlpha(70);
+                loginBtn.Drawable.SetAlpha(70);
             }
 
             if (!string.IsNullOrEmpty(_model.pdfFileName))
             {
                 viewInstallGuideButton.Enabled = true;
-                ((ImageView)viewInstallGuideButton).Drawable.SetAlpha(255);
+                viewInstallGuideButton.Drawable.SetAlpha(255);
             }
             else
             {
                 viewInstallGuideButton.Enabled = false;
-                ((ImageView)viewInstallGuideButton).Drawable.SetAlpha(70);
+                viewInstallGuideButton.Drawable.SetAlpha(70);
             }
 
             if (_model.milestoneTypeGroupId == 0)
@@ -537,27 +537,27 @@ namespace Jallatia.Mobility.Droid
                     {
                         viewDeliverablesBtn.Visibility = ViewStates.Visible;
                         viewDeliverablesBtn.Enabled = true;
-                        ((ImageView)viewDeliverablesBtn).Drawable.SetAlpha(255);
+                        viewDeliverablesBtn.Drawable.SetAlpha(255);
                     }
                     else
                     {
                         viewDeliverablesBtn.Visibility = ViewStates.Gone;
                         viewDeliverablesBtn.Enabled = false;
-                        ((ImageView)viewDeliverablesBtn).Drawable.SetAlpha(70);
+                        viewDeliverablesBtn.Drawable.SetAlpha(70);
                     }
                 }
                 else
                 {
                     viewDeliverablesBtn.Visibility = ViewStates.Gone;
                     viewDeliverablesBtn.Enabled = false;
-                    ((ImageView)viewDeliverablesBtn).Drawable.SetAlpha(70);
+                    viewDeliverablesBtn.Drawable.SetAlpha(70);
                 }
             }
             else
             {
                 viewDeliverablesBtn.Visibility = ViewStates.Gone;
                 viewDeliverablesBtn.Enabled = false;
-                ((ImageView)viewDeliverablesBtn).Drawable.SetAlpha(70);
+                viewDeliverablesBtn.Drawable.SetAlpha(70);
             }
         }
 
