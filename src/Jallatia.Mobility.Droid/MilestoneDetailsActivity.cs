@@ -1499,7 +1499,7 @@ namespace Jallatia.Mobility.Droid
             //Show the dialog so that the positive button gets enabled
             AlertDialog dialog = builder.Show();
 
-            dialog.GetButton(-1).Click += async (sender2, e2) =>
+            dialog.GetButton((int)DialogButtonType.Positive).Click += async (sender2, e2) =>
             {
                 noteText.Text = noteText.Text.Trim();
                 if (noteText.Text.Length == 0)
@@ -1508,9 +1508,9 @@ namespace Jallatia.Mobility.Droid
                     return;
                 }
 
-                dialog.GetButton(-1).Enabled = false;
-                dialog.GetButton(-2).Enabled = false;
-                dialog.GetButton(-1).Text = (submit ? submitInProgressText : "Writing Note...");
+                dialog.GetButton((int)DialogButtonType.Positive).Enabled = false;
+                dialog.GetButton((int)DialogButtonType.Negative).Enabled = false;
+                dialog.GetButton((int)DialogButtonType.Positive).Text = (submit ? submitInProgressText : "Writing Note...");
 
                 //Do API call for adding note
                 bool milestoneNoteSuccess = true;
@@ -1542,9 +1542,9 @@ namespace Jallatia.Mobility.Droid
 
                 if (!milestoneNoteSuccess)
                 {
-                    dialog.GetButton(-1).Enabled = true;
-                    dialog.GetButton(-2).Enabled = true;
-                    dialog.GetButton(-1).Text = (submit ? submitText : _writeNoteText.Text);
+                    dialog.GetButton((int)DialogButtonType.Positive).Enabled = true;
+                    dialog.GetButton((int)DialogButtonType.Negative).Enabled = true;
+                    dialog.GetButton((int)DialogButtonType.Positive).Text = (submit ? submitText : _writeNoteText.Text);
                     Toast.MakeText(this, "An error occurred while adding the note", ToastLength.Long).Show();
                     return;
                 }
@@ -1602,9 +1602,9 @@ namespace Jallatia.Mobility.Droid
                     }
                     else
                     {
-                        dialog.GetButton(-1).Enabled = true;
-                        dialog.GetButton(-2).Enabled = true;
-                        dialog.GetButton(-1).Text = (submit ? submitText : _writeNoteText.Text);
+                        dialog.GetButton((int)DialogButtonType.Positive).Enabled = true;
+                        dialog.GetButton((int)DialogButtonType.Negative).Enabled = true;
+                        dialog.GetButton((int)DialogButtonType.Positive).Text = (submit ? submitText : _writeNoteText.Text);
                         Toast.MakeText(this, "An error occurred while submitting " + (_milestoneTypeGroupId == 0 ? "the milestone" : "for closure"), ToastLength.Long).Show();
                     }
                 }
