@@ -101,16 +101,14 @@ namespace Jallatia.Mobility.Droid
 
             await this.RenderDeliverableData();
 
-            var callBack = SupportFragmentManager.FindFragmentByTag("dialog_photo");
-            var frag = callBack as SelectPhotoDialog;
+            var frag = SupportFragmentManager.FindFragmentByTag("dialog_photo") as SelectPhotoDialog;
             if (frag != null)
             {
                 frag.setListener(this);
             }
             else
             {
-                var test = SupportFragmentManager.FindFragmentByTag("callback");
-                var dialog = test as CallbackDialog;
+                var dialog = SupportFragmentManager.FindFragmentByTag("callback") as CallbackDialog;
                 dialog?.setListener(this);
             }
         }

@@ -184,8 +184,7 @@ namespace Jallatia.Mobility.Droid
                     milestoneData = await _milestoneService.getMilestoneFromApi(_milestoneId, _forSrId);
                     milestoneTypeData = await _milestoneService.getMilestoneTypeFromApi(_milestoneTypeId);
 
-                    var addNoteFromApi = await _milestoneService.getAdditionalNoteFromApi(_milestoneId);
-                    milestoneData.additionalNote = addNoteFromApi;
+                    milestoneData.additionalNote = await _milestoneService.getAdditionalNoteFromApi(_milestoneId);
 
                     _milestone = _milestoneService.translateMilestoneDataToView(milestoneData, milestoneTypeData);
                 }

@@ -43,8 +43,7 @@ namespace Jallatia.Mobility.Droid
         {
             base.OnCreate(bundle);
 
-            var dataFromIntent = this.Intent.GetBooleanExtra("FromLogin", false);
-            _isAppLaunch = dataFromIntent;
+            _isAppLaunch = this.Intent.GetBooleanExtra("FromLogin", false);
 
             instance = this;
 

@@ -227,8 +227,7 @@ namespace Jallatia.Mobility.Droid {
 
             int fieldEngineerId     = 0;
             try {
-                int userId          = await _authService.getUserId();
-                fieldEngineerId     = userId;
+                fieldEngineerId     = await _authService.getUserId();
             } catch (Exception e) {
                 trackErrorAndReturnToLogin(e, "SchedulingDatesActivity", "schedulingRuleViolations", 291, true, _viewModel.SRID);
                 return;

@@ -239,8 +239,7 @@ namespace Jallatia.Mobility.Droid
             var display = WindowManager.DefaultDisplay;
             var metrics = new DisplayMetrics();
             display.GetMetrics(metrics);
-            var result = (int)(value * metrics.Density);
-            return result;
+            return (int)(value * metrics.Density);
         }
 
         private void Callback_ActionButton_Click(object sender, EventArgs e)
@@ -352,14 +351,13 @@ namespace Jallatia.Mobility.Droid
             var beginTime = GetCalendarFromDateTime(_model.ApptStartTime).TimeInMillis;
             var endTime = GetCalendarFromDateTime(_model.ApptWindowEndtime).TimeInMillis;
             var title = _model.Identifier2;
-            var intent = new Intent(Intent.ActionInsert)
+            return new Intent(Intent.ActionInsert)
                 .SetData(CalendarContract.Events.ContentUri)
                 .PutExtra(CalendarContract.ExtraEventBeginTime, beginTime)
                 .PutExtra(CalendarContract.ExtraEventEndTime, endTime)
                 .PutExtra(CalendarContract.Events.InterfaceConsts.Title, title)
                 .PutExtra(CalendarContract.Events.InterfaceConsts.Description, _model.Notes)
                 .PutExtra(CalendarContract.Events.InterfaceConsts.EventLocation, _model.Address);
-            return intent;
         }
 
         private void AddToCalOnClick(object sender, EventArgs eventArgs)

@@ -77,9 +77,7 @@ namespace Jallatia.Mobility.Droid
         private async Task GetRequests()
         {
             List<ServiceRequestViewModel> result;
-            var model = await _requestService.GetMyServiceRequest();
-
-            result = model;
+            result = await _requestService.GetMyServiceRequest();
 
             if (result == null || (result.Any() && !VerifyHttpStatus(result.First().StatusCode)))
             {

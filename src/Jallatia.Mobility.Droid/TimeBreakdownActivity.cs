@@ -177,9 +177,7 @@ namespace Jallatia.Mobility.Droid
             progress.SetCancelable(true);
             progress.SetProgressStyle(ProgressDialogStyle.Spinner);
             progress.Show();
-            bool result;
-            bool did_upload = await _timeService.UploadTime(_requestId);
-            result = did_upload;
+            bool result = await _timeService.UploadTime(_requestId);
             if (result)
             {
                 if(callbackOption == 0)

@@ -90,15 +90,13 @@ namespace Jallatia.Mobility.Droid
             long endTime = GetCalendarFromDateTime(_viewModel.dtToScheduleEnd.Value.ToLocalTime().AddMinutes(_viewModel.expDuration)).TimeInMillis;
             string title = _viewModel.shortDescription;
 
-            var intent = new Intent(Intent.ActionInsert)
+            return new Intent(Intent.ActionInsert)
                 .SetData(Android.Provider.CalendarContract.Events.ContentUri)
                 .PutExtra("beginTime", beginTime)
                 .PutExtra("endTime", endTime)
                 .PutExtra("title", title)
                 .PutExtra("description", _viewModel.Description)
                 .PutExtra("eventLocation", _viewModel.AddressFull);
-
-            return intent;
         }
 
         private Calendar GetCalendarFromDateTime(DateTimeOffset dt)
