@@ -119,8 +119,8 @@ namespace Jallatia.Mobility.Droid
             foreach(var submissions in _model.photoSubmissions){
 
                 var isLast = submissions == _model.photoSubmissions.Last();
-                var isEly = _model.State == DeliverableState.New || _model.State == DeliverableState.PendingSubmission || _model.State == DeliverableState.Remediating;
-                var isEditable = isLast && isEly;
+                var isEditableState = _model.State == DeliverableState.New || _model.State == DeliverableState.PendingSubmission || _model.State == DeliverableState.Remediating;
+                var isEditable = isLast && isEditableState;
 
                 foreach (DeliverableNotesViewModel note in submissions.Notes)
                 {
@@ -457,8 +457,8 @@ namespace Jallatia.Mobility.Droid
 
         private void AddPhotosOnClick(object sender, EventArgs eventArgs)
         {
-            var callBack = SelectPhotoDialog.NewInstance(this);
-            callBack.Show(SupportFragmentManager, "dialog_photo");
+            var photoDialog = SelectPhotoDialog.NewInstance(this);
+            photoDialog.Show(SupportFragmentManager, "dialog_photo");
         }
 
         public void OnCaptureNewPhoto()

@@ -1655,11 +1655,11 @@ namespace Jallatia.Mobility.Droid
 
                 var milestones = _milestoneService.getMilestonesForSr(_srId);
                 var openMilestones = new List<string>();
-                foreach (var temp in milestones)
+                foreach (var milestone in milestones)
                 {
-                    if (temp.status == MilestoneStatus.InProgress || temp.status == MilestoneStatus.OnHold)
+                    if (milestone.status == MilestoneStatus.InProgress || milestone.status == MilestoneStatus.OnHold)
                     {
-                        openMilestones.Add(temp.name);
+                        openMilestones.Add(milestone.name);
                     }
                 }
                 if (openMilestones.Count > 0)

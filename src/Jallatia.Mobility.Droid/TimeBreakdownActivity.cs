@@ -145,9 +145,9 @@ namespace Jallatia.Mobility.Droid
                 sub.Add(0, 1005, 1, "OT Approval Needed – Please call me");
                 sub.Add(0, 1006, 2, "Send Timeline to TAC – No callback required");
 
-                IMenuItem ddd = sub.Item;
-                ddd.SetIcon(Resource.Drawable.Moreoptions);
-                ddd.SetShowAsAction(ShowAsAction.Always | ShowAsAction.WithText);
+                IMenuItem moreOptionsItem = sub.Item;
+                moreOptionsItem.SetIcon(Resource.Drawable.Moreoptions);
+                moreOptionsItem.SetShowAsAction(ShowAsAction.Always | ShowAsAction.WithText);
             }
             return true;
         }
